@@ -1,0 +1,26 @@
+using Foundation;
+using ObjCRuntime;
+using UIKit;
+
+namespace UMSocialSdk
+{
+	[Register("WXEmoticonObject", true)]
+	public class WXEmoticonObject : NSObject
+	{
+		/// <summary>
+		/// The emoticon is passed as raw bytes, not as a UIImage.
+		/// </summary>
+		public virtual NSData EmoticonData
+		{
+			[Export("setEmoticonData:", ArgumentSemantic.Retain)]
+			set
+			{
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			base.Dispose(disposing);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ALVOVIA.BLL
+{
+    public class OpResult
+    {
+        public bool success;
+        public string msg;
+    }
+}
