@@ -16,7 +16,7 @@ namespace UMSocialSdk
 		[Export("init")]
 		public AddCardToWXCardPackageResp ()
 		{
-		
+			Messaging.Send(this, "init");
 		}
 
 		protected AddCardToWXCardPackageResp (NSObjectFlag t)
@@ -34,6 +34,7 @@ namespace UMSocialSdk
 			[Export("setCardAry:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setCardAry:", value);
 			}
 		}
 

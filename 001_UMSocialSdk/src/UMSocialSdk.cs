@@ -17,60 +17,60 @@ namespace UMSocialSdk
 		/// Retain semantics mean the native side keeps its own reference to the assigned platform
 		/// data object, so the managed instance can be released after assignment.
 		/// </summary>
-		public virtual UMSocialDoubanData DoubanData { [Export("setDoubanData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialDoubanData DoubanData { [Export("setDoubanData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setDoubanData:", value); } }
 
-		public virtual UMSocialEmailData EmailData { [Export("setEmailData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialEmailData EmailData { [Export("setEmailData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setEmailData:", value); } }
 
-		public virtual UMSocialFacebookData FacebookData { [Export("setFacebookData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialFacebookData FacebookData { [Export("setFacebookData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setFacebookData:", value); } }
 
-		public virtual UMSocialInstagramData InstagramData { [Export("setInstagramData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialInstagramData InstagramData { [Export("setInstagramData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setInstagramData:", value); } }
 
-		public virtual UMSocialLWSessionData LwsessionData { [Export("setLwsessionData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialLWSessionData LwsessionData { [Export("setLwsessionData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLwsessionData:", value); } }
 
-		public virtual UMSocialLWTimelineData LwtimelineData { [Export("setLwtimelineData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialLWTimelineData LwtimelineData { [Export("setLwtimelineData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLwtimelineData:", value); } }
 
-		public virtual UMSocialQQData QqData { [Export("setQqData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialQQData QqData { [Export("setQqData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setQqData:", value); } }
 
-		public virtual UMSocialQzoneData QzoneData { [Export("setQzoneData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialQzoneData QzoneData { [Export("setQzoneData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setQzoneData:", value); } }
 
-		public virtual UMSocialRenrenData RenrenData { [Export("setRenrenData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialRenrenData RenrenData { [Export("setRenrenData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setRenrenData:", value); } }
 
-		public virtual UMSocialSinaData SinaData { [Export("setSinaData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialSinaData SinaData { [Export("setSinaData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setSinaData:", value); } }
 
-		public virtual UMSocialSmsData SmsData { [Export("setSmsData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialSmsData SmsData { [Export("setSmsData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setSmsData:", value); } }
 
 		/// <summary>
 		/// Takes a raw NSDictionary, so keys and values must be types the native side understands;
 		/// nothing here checks them.
 		/// </summary>
-		public virtual NSDictionary SnsDataDictionary { [Export("setSnsDataDictionary:", ArgumentSemantic.Retain)] set { } }
+		public virtual NSDictionary SnsDataDictionary { [Export("setSnsDataDictionary:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setSnsDataDictionary:", value); } }
 
-		public virtual UMSocialTencentData TencentData { [Export("setTencentData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialTencentData TencentData { [Export("setTencentData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setTencentData:", value); } }
 
-		public virtual string Title { [Export("setTitle:")] set { } }
+		public virtual string Title { [Export("setTitle:")] set { Messaging.Send(this, "setTitle:", value); } }
 
-		public virtual UMSocialTwitterData TwitterData { [Export("setTwitterData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialTwitterData TwitterData { [Export("setTwitterData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setTwitterData:", value); } }
 
-		public virtual UMSocialWechatFavorite WechatFavoriteData { [Export("setWechatFavoriteData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialWechatFavorite WechatFavoriteData { [Export("setWechatFavoriteData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setWechatFavoriteData:", value); } }
 
-		public virtual UMSocialWechatSessionData WechatSessionData { [Export("setWechatSessionData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialWechatSessionData WechatSessionData { [Export("setWechatSessionData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setWechatSessionData:", value); } }
 
-		public virtual UMSocialWechatTimelineData WechatTimelineData { [Export("setWechatTimelineData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialWechatTimelineData WechatTimelineData { [Export("setWechatTimelineData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setWechatTimelineData:", value); } }
 
 		/// <summary>
 		/// Typed as a plain NSObject, so any media object can be passed and the type is not checked
 		/// on the managed side.
 		/// </summary>
-		public virtual NSObject WxMediaObject { [Export("setWxMediaObject:", ArgumentSemantic.Retain)] set { } }
+		public virtual NSObject WxMediaObject { [Export("setWxMediaObject:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setWxMediaObject:", value); } }
 
 		/// <summary>
 		/// Assign semantics suit an enum value, which is copied by value rather than retained.
 		/// </summary>
-		public virtual UMSocialWXMessageType WxMessageType { [Export("setWxMessageType:", ArgumentSemantic.Assign)] set { } }
+		public virtual UMSocialWXMessageType WxMessageType { [Export("setWxMessageType:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setWxMessageType:", value); } }
 
-		public virtual UMSocialYXSessionData YxsessionData { [Export("setYxsessionData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialYXSessionData YxsessionData { [Export("setYxsessionData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setYxsessionData:", value); } }
 
-		public virtual UMSocialYXTimelineData YxtimelineData { [Export("setYxtimelineData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialYXTimelineData YxtimelineData { [Export("setYxtimelineData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setYxtimelineData:", value); } }
 
 		/// <summary>
 		/// Dispose is overridden with an empty body, so disposing releases nothing beyond what the
@@ -92,33 +92,34 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("openLog:")]
 		public static void OpenLog(bool openLog) {
+			Messaging.SendClass("UMSocialData", "openLog:", openLog);
 		}
 
 		/// <summary>
 		/// Static setter, so one key applies to every UMSocialData instance; set it before any
 		/// request that needs it.
 		/// </summary>
-		public static string AppKey { [Export("setAppKey:")] set { } }
+		public static string AppKey { [Export("setAppKey:")] set { Messaging.SendClass("UMSocialData", "setAppKey:", value); } }
 
-		public virtual UIImage CommentImage { [Export("setCommentImage:", ArgumentSemantic.Retain)] set { } }
+		public virtual UIImage CommentImage { [Export("setCommentImage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCommentImage:", value); } }
 
-		public virtual string CommentText { [Export("setCommentText:")] set { } }
+		public virtual string CommentText { [Export("setCommentText:")] set { Messaging.Send(this, "setCommentText:", value); } }
 
-		public virtual UMSocialExtConfig ExtConfig { [Export("setExtConfig:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialExtConfig ExtConfig { [Export("setExtConfig:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setExtConfig:", value); } }
 
-		public virtual string Identifier { [Export("setIdentifier:")] set { } }
+		public virtual string Identifier { [Export("setIdentifier:")] set { Messaging.Send(this, "setIdentifier:", value); } }
 
 		/// <summary>
 		/// Typed as NSObject rather than UIImage, so the native side decides which image forms it
 		/// accepts.
 		/// </summary>
-		public virtual NSObject ShareImage { [Export("setShareImage:", ArgumentSemantic.Retain)] set { } }
+		public virtual NSObject ShareImage { [Export("setShareImage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setShareImage:", value); } }
 
-		public virtual string ShareText { [Export("setShareText:")] set { } }
+		public virtual string ShareText { [Export("setShareText:")] set { Messaging.Send(this, "setShareText:", value); } }
 
-		public virtual string Title { [Export("setTitle:")] set { } }
+		public virtual string Title { [Export("setTitle:")] set { Messaging.Send(this, "setTitle:", value); } }
 
-		public virtual UMSocialUrlResource UrlResource { [Export("setUrlResource:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialUrlResource UrlResource { [Export("setUrlResource:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setUrlResource:", value); } }
 
 		protected override void Dispose(bool disposing) {
 		}
@@ -130,17 +131,17 @@ namespace UMSocialSdk
 	/// </summary>
 	[Foundation.RegisterAttribute("UMSocialResponseEntity", true)]
 	public class UMSocialResponseEntity : Foundation.NSObject {
-		public virtual NSDictionary Data { [Export("setData:", ArgumentSemantic.Retain)] set { } }
+		public virtual NSDictionary Data { [Export("setData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setData:", value); } }
 
-		public virtual NSError Error { [Export("setError:", ArgumentSemantic.Retain)] set { } }
+		public virtual NSError Error { [Export("setError:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setError:", value); } }
 
-		public virtual string Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setMessage:", value); } }
 
-		public virtual UMSResponseCode ResponseCode { [Export("setResponseCode:", ArgumentSemantic.Assign)] set { } }
+		public virtual UMSResponseCode ResponseCode { [Export("setResponseCode:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setResponseCode:", value); } }
 
-		public virtual UMSResponse ResponseType { [Export("setResponseType:", ArgumentSemantic.Assign)] set { } }
+		public virtual UMSResponse ResponseType { [Export("setResponseType:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setResponseType:", value); } }
 
-		public virtual UMSViewControllerType ViewControllerType { [Export("setViewControllerType:", ArgumentSemantic.Assign)] set { } }
+		public virtual UMSViewControllerType ViewControllerType { [Export("setViewControllerType:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setViewControllerType:", value); } }
 
 		protected override void Dispose(bool disposing) {
 		}
@@ -170,6 +171,7 @@ namespace UMSocialSdk
 
 		[Export("didFinishGetUMSocialDataResponse:")]
 		public void DidFinishGetUMSocialDataResponse (UMSocialResponseEntity response) {
+			Messaging.Send(this, "didFinishGetUMSocialDataResponse:", response);
 		}
 	}
 	/// <summary>
@@ -184,30 +186,37 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("postAddLikeOrCancelWithCompletion:")]
 		public virtual void PostAddLikeOrCancelWithCompletion([BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "postAddLikeOrCancelWithCompletion:", completion);
 		}
 
 		[Export("postCommentWithContent:completion:")]
 		public virtual void PostCommentWithContent(string content, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "postCommentWithContent:completion:", content, completion);
 		}
 
 		[Export("postCommentWithContent:image:templateText:location:shareToSNSWithUsid:completion:")]
 		public virtual void PostCommentWithContent(string content, UIImage image, string templateText, CoreLocation.CLLocation location, NSDictionary shareToSNS, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "postCommentWithContent:image:templateText:location:shareToSNSWithUsid:completion:", content, image, templateText, location, shareToSNS, completion);
 		}
 
 		[Export("postSNSWithTypes:content:image:location:urlResource:completion:")]
 		public virtual void PostSNSWithTypes(NSObject[] platformTypes, string content, NSObject image, CoreLocation.CLLocation location, UMSocialUrlResource urlResource, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "postSNSWithTypes:content:image:location:urlResource:completion:", platformTypes, content, image, location, urlResource, completion);
 		}
 
 		[Export("postSNSWithTypes:content:image:location:urlResource:presentedController:completion:")]
 		public virtual void PostSNSWithTypes(NSObject[] platformTypes, string content, NSObject image, CoreLocation.CLLocation location, UMSocialUrlResource urlResource, UIViewController presentedController, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "postSNSWithTypes:content:image:location:urlResource:presentedController:completion:", platformTypes, content, image, location, urlResource, presentedController, completion);
 		}
 
 		[Export("requestAddFollow:followedUsid:completion:")]
 		public virtual void RequestAddFollow(string platformType, NSObject[] usids, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestAddFollow:followedUsid:completion:", platformType, usids, completion);
 		}
 
 		[Export("requestBindToSnsWithType:completion:")]
 		public virtual void RequestBindToSnsWithType(string platformType, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestBindToSnsWithType:completion:", platformType, completion);
 		}
 
 		/// <summary>
@@ -216,46 +225,55 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("requestCommentList:completion:")]
 		public virtual void RequestCommentList(long lastCommentTime, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestCommentList:completion:", lastCommentTime, completion);
 		}
 
 		[Export("requestIsTokenValid:completion:")]
 		public virtual void RequestIsTokenValid(NSObject[] snsArray, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestIsTokenValid:completion:", snsArray, completion);
 		}
 
 		[Export("requestSnsFriends:completion:")]
 		public virtual void RequestSnsFriends(string platformType, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestSnsFriends:completion:", platformType, completion);
 		}
 
 		[Export("requestSnsInformation:completion:")]
 		public virtual void RequestSnsInformation(string platformType, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestSnsInformation:completion:", platformType, completion);
 		}
 
 		[Export("requestSocialAccountWithCompletion:")]
 		public virtual void RequestSocialAccountWithCompletion([BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestSocialAccountWithCompletion:", completion);
 		}
 
 		[Export("requestSocialDataWithCompletion:")]
 		public virtual void RequestSocialDataWithCompletion([BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestSocialDataWithCompletion:", completion);
 		}
 
 		[Export("requestUnBindToSnsWithCompletion:")]
 		public virtual void RequestUnBindToSnsWithCompletion([BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestUnBindToSnsWithCompletion:", completion);
 		}
 
 		[Export("requestUnOauthWithType:completion:")]
 		public virtual void RequestUnOauthWithType(string platformType, [BlockProxy(typeof(Trampolines.NIDUMSocialDataServiceCompletion))] UMSocialDataServiceCompletion completion) {
+			Messaging.Send(this, "requestUnOauthWithType:completion:", platformType, completion);
 		}
 
 		/// <summary>
 		/// Copy semantics are required for blocks, so the native side keeps its own copy of the
 		/// completion.
 		/// </summary>
-		public virtual UMSocialDataServiceCompletion Completion { [Export("setCompletion:", ArgumentSemantic.Copy)] set { } }
+		public virtual UMSocialDataServiceCompletion Completion { [Export("setCompletion:", ArgumentSemantic.Copy)] set { Messaging.Send(this, "setCompletion:", value); } }
 
-		public virtual UMSocialData SocialData { [Export("setSocialData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialData SocialData { [Export("setSocialData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setSocialData:", value); } }
 
 		[Export("setUMSocialDelegate:")]
 		public virtual void SetUMSocialDelegate(UMSocialDataDelegate _delegate) {
+			Messaging.Send(this, "setUMSocialDelegate:", _delegate);
 		}
 
 		protected override void Dispose(bool disposing) {
@@ -306,22 +324,23 @@ namespace UMSocialSdk
 		/// Assign, not retain: the service does not keep this controller alive, so the caller must
 		/// keep it referenced while the service uses it.
 		/// </summary>
-		public virtual UINavigationController CurrentNavigationController { [Export("setCurrentNavigationController:", ArgumentSemantic.Assign)] set { } }
+		public virtual UINavigationController CurrentNavigationController { [Export("setCurrentNavigationController:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setCurrentNavigationController:", value); } }
 
-		public virtual string CurrentSnsPlatformName { [Export("setCurrentSnsPlatformName:", ArgumentSemantic.Retain)] set { } }
+		public virtual string CurrentSnsPlatformName { [Export("setCurrentSnsPlatformName:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCurrentSnsPlatformName:", value); } }
 
 		/// <summary>
 		/// Also assign, so the same lifetime rule applies to this view controller.
 		/// </summary>
-		public virtual UIViewController CurrentViewController { [Export("setCurrentViewController:", ArgumentSemantic.Assign)] set { } }
+		public virtual UIViewController CurrentViewController { [Export("setCurrentViewController:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setCurrentViewController:", value); } }
 
-		public virtual UMSViewControllerType NextViewController { [Export("setNextViewController:", ArgumentSemantic.Assign)] set { } }
+		public virtual UMSViewControllerType NextViewController { [Export("setNextViewController:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setNextViewController:", value); } }
 
 		[Export("setShareText:shareImage:socialUIDelegate:")]
 		public virtual void SetShareText(string shareText, NSObject shareImage, UMSocialUIDelegate socialUIDelegate) {
+			Messaging.Send(this, "setShareText:shareImage:socialUIDelegate:", shareText, shareImage, socialUIDelegate);
 		}
 
-		public virtual UMSocialData SocialData { [Export("setSocialData:", ArgumentSemantic.Retain)] set { } }
+		public virtual UMSocialData SocialData { [Export("setSocialData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setSocialData:", value); } }
 
 		/// <summary>
 		/// Strongly typed front for the weak delegate below; it only forwards the value.
@@ -332,7 +351,7 @@ namespace UMSocialSdk
 		/// Assign semantics mean the native side holds no strong reference, so the delegate object
 		/// must be kept alive in managed code or callbacks go to a freed object.
 		/// </summary>
-		public virtual NSObject WeakSocialUIDelegate { [Export("setSocialUIDelegate:", ArgumentSemantic.Assign)] set { } }
+		public virtual NSObject WeakSocialUIDelegate { [Export("setSocialUIDelegate:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setSocialUIDelegate:", value); } }
 
 		protected override void Dispose(bool disposing) {
 		}
@@ -346,10 +365,12 @@ namespace UMSocialSdk
 	public class UMSocialIconActionSheet : UIKit.UIView {
 		[Export("dismiss")]
 		public virtual void Dismiss() {
+			Messaging.Send(this, "dismiss");
 		}
 
 		[Export("showInView:")]
 		public virtual void ShowInView(UIView showView) {
+			Messaging.Send(this, "showInView:", showView);
 		}
 
 	}
@@ -362,6 +383,7 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("applicationDidBecomeActive")]
 		public static void ApplicationDidBecomeActive() {
+			Messaging.SendClass("UMSocialSnsService", "applicationDidBecomeActive");
 		}
 
 		/// <summary>
@@ -370,6 +392,7 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("presentSnsController:appKey:shareText:shareImage:shareToSnsNames:delegate:")]
 		public static void PresentSnsController(UIViewController controller, string appKey, string shareText, NSObject shareImage, NSObject[] snsNames, UMSocialUIDelegate _delegate) {
+			Messaging.SendClass("UMSocialSnsService", "presentSnsController:appKey:shareText:shareImage:shareToSnsNames:delegate:", controller, appKey, shareText, shareImage, snsNames, _delegate);
 		}
 
 		/// <summary>
@@ -378,6 +401,7 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("presentSnsIconSheetView:appKey:shareText:shareImage:shareToSnsNames:delegate:")]
 		public static void PresentSnsIconSheetView(UIViewController controller, string appKey, string shareText, NSObject shareImage, NSObject[] snsNames, UMSocialUIDelegate _delegate) {
+			Messaging.SendClass("UMSocialSnsService", "presentSnsIconSheetView:appKey:shareText:shareImage:shareToSnsNames:delegate:", controller, appKey, shareText, shareImage, snsNames, _delegate);
 		}
 	}
 
@@ -389,6 +413,7 @@ namespace UMSocialSdk
 		/// </summary>
 		[Export("setWXAppId:appSecret:url:")]
 		public static void SetWXAppId(string app_Id, string appSecret, string url) {
+			Messaging.SendClass("UMSocialWechatHandler", "setWXAppId:appSecret:url:", app_Id, appSecret, url);
 		}
 	}
 

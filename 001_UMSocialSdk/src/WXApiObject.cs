@@ -10,9 +10,9 @@ namespace UMSocialSdk
 	/// </summary>
 	[Register("BaseReq", true)]
 	public class BaseReq : NSObject {
-		public virtual string OpenID { [Export("setOpenID:", ArgumentSemantic.Retain)] set { } }
+		public virtual string OpenID { [Export("setOpenID:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setOpenID:", value); } }
 
-		public virtual int Type { [Export("setType:")] set { } }
+		public virtual int Type { [Export("setType:")] set { Messaging.Send(this, "setType:", value); } }
 
 	}
 
@@ -22,11 +22,11 @@ namespace UMSocialSdk
 	/// </summary>
 	[Register("BaseResp", true)]
 	public class BaseResp : NSObject {
-		public virtual int ErrCode { [Export("setErrCode:")] set { } }
+		public virtual int ErrCode { [Export("setErrCode:")] set { Messaging.Send(this, "setErrCode:", value); } }
 
-		public virtual string ErrStr { [Export("setErrStr:", ArgumentSemantic.Retain)] set { } }
+		public virtual string ErrStr { [Export("setErrStr:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setErrStr:", value); } }
 
-		public virtual int Type { [Export("setType:")] set { } }
+		public virtual int Type { [Export("setType:")] set { Messaging.Send(this, "setType:", value); } }
 
 	}
 
@@ -38,6 +38,7 @@ namespace UMSocialSdk
 	public class PayReq : BaseReq {
 		[Export("init")]
 		public PayReq() {
+			Messaging.Send(this, "init");
 		}
 
 		/// <summary>
@@ -52,21 +53,21 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string NonceStr { [Export("setNonceStr:", ArgumentSemantic.Retain)] set { } }
+		public virtual string NonceStr { [Export("setNonceStr:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setNonceStr:", value); } }
 
-		public virtual string Package { [Export("setPackage:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Package { [Export("setPackage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setPackage:", value); } }
 
-		public virtual string PartnerId { [Export("setPartnerId:", ArgumentSemantic.Retain)] set { } }
+		public virtual string PartnerId { [Export("setPartnerId:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setPartnerId:", value); } }
 
-		public virtual string PrepayId { [Export("setPrepayId:", ArgumentSemantic.Retain)] set { } }
+		public virtual string PrepayId { [Export("setPrepayId:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setPrepayId:", value); } }
 
-		public virtual string Sign { [Export("setSign:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Sign { [Export("setSign:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setSign:", value); } }
 
 		/// <summary>
 		/// Unsigned 32-bit, so the value must fit in uint; C# overflow checks apply when a larger
 		/// value is converted into it.
 		/// </summary>
-		public virtual uint TimeStamp { [Export("setTimeStamp:")] set { } }
+		public virtual uint TimeStamp { [Export("setTimeStamp:")] set { Messaging.Send(this, "setTimeStamp:", value); } }
 
 	}
 
@@ -74,6 +75,7 @@ namespace UMSocialSdk
 	public class PayResp : BaseResp {
 		[Export("init")]
 		public PayResp() {
+			Messaging.Send(this, "init");
 		}
 
 		protected PayResp(NSObjectFlag t)
@@ -84,7 +86,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string ReturnKey { [Export("setReturnKey:", ArgumentSemantic.Retain)] set { } }
+		public virtual string ReturnKey { [Export("setReturnKey:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setReturnKey:", value); } }
 
 	}
 
@@ -96,6 +98,7 @@ namespace UMSocialSdk
 	public class SendAuthReq : BaseReq {
 		[Export("init")]
 		public SendAuthReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected SendAuthReq(NSObjectFlag t)
@@ -106,9 +109,9 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string Scope { [Export("setScope:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Scope { [Export("setScope:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setScope:", value); } }
 
-		public virtual string State { [Export("setState:", ArgumentSemantic.Retain)] set { } }
+		public virtual string State { [Export("setState:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setState:", value); } }
 
 	}
 
@@ -119,6 +122,7 @@ namespace UMSocialSdk
 	public class SendAuthResp : BaseResp {
 		[Export("init")]
 		public SendAuthResp() {
+			Messaging.Send(this, "init");
 		}
 
 		protected SendAuthResp(NSObjectFlag t)
@@ -129,13 +133,13 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string Code { [Export("setCode:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Code { [Export("setCode:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCode:", value); } }
 
-		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCountry:", value); } }
 
-		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLang:", value); } }
 
-		public virtual string State { [Export("setState:", ArgumentSemantic.Retain)] set { } }
+		public virtual string State { [Export("setState:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setState:", value); } }
 
 	}
 
@@ -147,6 +151,7 @@ namespace UMSocialSdk
 	public class SendMessageToWXReq : BaseReq {
 		[Export("init")]
 		public SendMessageToWXReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected SendMessageToWXReq(NSObjectFlag t)
@@ -158,17 +163,17 @@ namespace UMSocialSdk
 		}
 
 
-		public virtual bool BText { [Export("setBText:")] set { } }
+		public virtual bool BText { [Export("setBText:")] set { Messaging.Send(this, "setBText:", value); } }
 
-		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { } }
+		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setMessage:", value); } }
 
 		/// <summary>
 		/// Int whose value picks the destination; the meaning of each value belongs to the native
 		/// library.
 		/// </summary>
-		public virtual int Scene { [Export("setScene:")] set { } }
+		public virtual int Scene { [Export("setScene:")] set { Messaging.Send(this, "setScene:", value); } }
 
-		public virtual string Text { [Export("setText:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Text { [Export("setText:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setText:", value); } }
 
 		/// <summary>
 		/// Empty Dispose override, as on the other classes that hold retained objects.
@@ -183,6 +188,7 @@ namespace UMSocialSdk
 	public class SendMessageToWXResp : BaseResp {
 		[Export("init")]
 		public SendMessageToWXResp() {
+			Messaging.Send(this, "init");
 		}
 
 		protected SendMessageToWXResp(NSObjectFlag t)
@@ -193,9 +199,9 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCountry:", value); } }
 
-		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLang:", value); } }
 
 	}
 
@@ -203,6 +209,7 @@ namespace UMSocialSdk
 	public class GetMessageFromWXReq : BaseReq {
 		[Export("init")]
 		public GetMessageFromWXReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected GetMessageFromWXReq(NSObjectFlag t)
@@ -213,9 +220,9 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCountry:", value); } }
 
-		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLang:", value); } }
 
 	}
 
@@ -223,6 +230,7 @@ namespace UMSocialSdk
 	public class GetMessageFromWXResp : BaseResp {
 		[Export("init")]
 		public GetMessageFromWXResp() {
+			Messaging.Send(this, "init");
 		}
 
 		protected GetMessageFromWXResp(NSObjectFlag t)
@@ -236,11 +244,11 @@ namespace UMSocialSdk
 		/// <summary>
 		/// Same BText, Text and Message pairing as SendMessageToWXReq, here on the response.
 		/// </summary>
-		public virtual bool BText { [Export("setBText:")] set { } }
+		public virtual bool BText { [Export("setBText:")] set { Messaging.Send(this, "setBText:", value); } }
 
-		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { } }
+		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setMessage:", value); } }
 
-		public virtual string Text { [Export("setText:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Text { [Export("setText:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setText:", value); } }
 
 		protected override void Dispose(bool disposing)
 		{
@@ -252,6 +260,7 @@ namespace UMSocialSdk
 	public class ShowMessageFromWXReq : BaseReq {
 		[Export("init")]
 		public ShowMessageFromWXReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected ShowMessageFromWXReq(NSObjectFlag t)
@@ -262,11 +271,11 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCountry:", value); } }
 
-		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLang:", value); } }
 
-		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { } }
+		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setMessage:", value); } }
 
 		protected override void Dispose(bool disposing)
 		{
@@ -281,6 +290,7 @@ namespace UMSocialSdk
 	public class ShowMessageFromWXResp : BaseResp {
 		[Export("init")]
 		public ShowMessageFromWXResp() {
+			Messaging.Send(this, "init");
 		}
 
 		protected ShowMessageFromWXResp(NSObjectFlag t)
@@ -297,6 +307,7 @@ namespace UMSocialSdk
 	public class LaunchFromWXReq : BaseReq {
 		[Export("init")]
 		public LaunchFromWXReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected LaunchFromWXReq(NSObjectFlag t)
@@ -307,11 +318,11 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Country { [Export("setCountry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCountry:", value); } }
 
-		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Lang { [Export("setLang:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setLang:", value); } }
 
-		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { } }
+		public virtual WXMediaMessage Message { [Export("setMessage:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setMessage:", value); } }
 
 		protected override void Dispose(bool disposing)
 		{
@@ -323,6 +334,7 @@ namespace UMSocialSdk
 	public class JumpToBizProfileReq : BaseReq {
 		[Export("init")]
 		public JumpToBizProfileReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected JumpToBizProfileReq(NSObjectFlag t)
@@ -333,11 +345,11 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string ExtMsg { [Export("setExtMsg:", ArgumentSemantic.Retain)] set { } }
+		public virtual string ExtMsg { [Export("setExtMsg:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setExtMsg:", value); } }
 
-		public virtual int ProfileType { [Export("setProfileType:")] set { } }
+		public virtual int ProfileType { [Export("setProfileType:")] set { Messaging.Send(this, "setProfileType:", value); } }
 
-		public virtual string Username { [Export("setUsername:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Username { [Export("setUsername:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setUsername:", value); } }
 
 	}
 
@@ -345,6 +357,7 @@ namespace UMSocialSdk
 	public class JumpToBizWebviewReq : BaseReq {
 		[Export("init")]
 		public JumpToBizWebviewReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected JumpToBizWebviewReq(NSObjectFlag t)
@@ -355,28 +368,28 @@ namespace UMSocialSdk
 		{
 		}
 
-		public virtual string ExtMsg { [Export("setExtMsg:", ArgumentSemantic.Retain)] set { } }
+		public virtual string ExtMsg { [Export("setExtMsg:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setExtMsg:", value); } }
 
 		/// <summary>
 		/// The selector is spelled setTousrname:, so the property name must stay as it is for the
 		/// binding to match.
 		/// </summary>
-		public virtual string Tousrname { [Export("setTousrname:", ArgumentSemantic.Retain)] set { } }
+		public virtual string Tousrname { [Export("setTousrname:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setTousrname:", value); } }
 
-		public virtual int WebType { [Export("setWebType:")] set { } }
+		public virtual int WebType { [Export("setWebType:")] set { Messaging.Send(this, "setWebType:", value); } }
 
 	}
 
 	[Register("WXCardItem", true)]
 	public class WXCardItem : NSObject {
-		public virtual string CardId { [Export("setCardId:", ArgumentSemantic.Retain)] set { } }
+		public virtual string CardId { [Export("setCardId:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCardId:", value); } }
 
 		/// <summary>
 		/// Unsigned state value whose meaning the native library defines.
 		/// </summary>
-		public virtual uint CardState { [Export("setCardState:")] set { } }
+		public virtual uint CardState { [Export("setCardState:")] set { Messaging.Send(this, "setCardState:", value); } }
 
-		public virtual string ExtMsg { [Export("setExtMsg:", ArgumentSemantic.Retain)] set { } }
+		public virtual string ExtMsg { [Export("setExtMsg:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setExtMsg:", value); } }
 
 	}
 
@@ -384,6 +397,7 @@ namespace UMSocialSdk
 	public class AddCardToWXCardPackageReq : BaseReq {
 		[Export("init")]
 		public AddCardToWXCardPackageReq() {
+			Messaging.Send(this, "init");
 		}
 
 		protected AddCardToWXCardPackageReq(NSObjectFlag t)
@@ -398,7 +412,7 @@ namespace UMSocialSdk
 		/// A retained array of NSObject; each element is expected to be a WXCardItem, but nothing
 		/// here enforces it.
 		/// </summary>
-		public virtual NSObject[] CardAry { [Export("setCardAry:", ArgumentSemantic.Retain)] set { } }
+		public virtual NSObject[] CardAry { [Export("setCardAry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCardAry:", value); } }
 
 		protected override void Dispose(bool disposing)
 		{

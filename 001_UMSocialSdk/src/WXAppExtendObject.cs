@@ -15,6 +15,7 @@ namespace UMSocialSdk
 			[Export("setExtInfo:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setExtInfo:", value);
 			}
 		}
 
@@ -23,6 +24,7 @@ namespace UMSocialSdk
 			[Export("setFileData:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setFileData:", value);
 			}
 		}
 
@@ -31,6 +33,7 @@ namespace UMSocialSdk
 			[Export("setUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setUrl:", value);
 			}
 		}
 

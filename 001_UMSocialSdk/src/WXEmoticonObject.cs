@@ -15,6 +15,7 @@ namespace UMSocialSdk
 			[Export("setEmoticonData:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setEmoticonData:", value);
 			}
 		}
 

@@ -12,6 +12,7 @@ namespace UMSocialSdk
 			[Export("setFileData:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setFileData:", value);
 			}
 		}
 
@@ -23,6 +24,7 @@ namespace UMSocialSdk
 			[Export("setFileExtension:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setFileExtension:", value);
 			}
 		}
 

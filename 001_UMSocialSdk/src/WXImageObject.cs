@@ -15,6 +15,7 @@ namespace UMSocialSdk
 			[Export("setImageData:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setImageData:", value);
 			}
 		}
 
@@ -23,6 +24,7 @@ namespace UMSocialSdk
 			[Export("setImageUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setImageUrl:", value);
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace UMSocialSdk
 		[Export("setThumbImage:")]
 		public virtual void SetThumbImage(UIImage image)
 		{
-
+			Messaging.Send(this, "setThumbImage:", image);
 		}
 
 		public virtual string Description
@@ -23,6 +23,7 @@ namespace UMSocialSdk
 			[Export("setDescription:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setDescription:", value);
 			}
 		}
 
@@ -35,6 +36,7 @@ namespace UMSocialSdk
 			[Export("setMediaObject:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMediaObject:", value);
 			}
 		}
 
@@ -43,6 +45,7 @@ namespace UMSocialSdk
 			[Export("setMediaTagName:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMediaTagName:", value);
 			}
 		}
 
@@ -51,6 +54,7 @@ namespace UMSocialSdk
 			[Export("setMessageAction:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMessageAction:", value);
 			}
 		}
 
@@ -59,6 +63,7 @@ namespace UMSocialSdk
 			[Export("setMessageExt:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMessageExt:", value);
 			}
 		}
 
@@ -70,6 +75,7 @@ namespace UMSocialSdk
 			[Export("setThumbData:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setThumbData:", value);
 			}
 		}
 
@@ -78,6 +84,7 @@ namespace UMSocialSdk
 			[Export("setTitle:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setTitle:", value);
 			}
 		}
 

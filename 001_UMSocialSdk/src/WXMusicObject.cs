@@ -15,6 +15,7 @@ namespace UMSocialSdk
 			[Export("setMusicDataUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMusicDataUrl:", value);
 			}
 		}
 
@@ -23,6 +24,7 @@ namespace UMSocialSdk
 			[Export("setMusicLowBandDataUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMusicLowBandDataUrl:", value);
 			}
 		}
 
@@ -31,6 +33,7 @@ namespace UMSocialSdk
 			[Export("setMusicLowBandUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMusicLowBandUrl:", value);
 			}
 		}
 
@@ -39,6 +42,7 @@ namespace UMSocialSdk
 			[Export("setMusicUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setMusicUrl:", value);
 			}
 		}
 	}

@@ -15,6 +15,7 @@ namespace UMSocialSdk
 			[Export("setVideoLowBandUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setVideoLowBandUrl:", value);
 			}
 		}
 
@@ -23,6 +24,7 @@ namespace UMSocialSdk
 			[Export("setVideoUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setVideoUrl:", value);
 			}
 		}
 	}

@@ -15,6 +15,7 @@ namespace UMSocialSdk
 			[Export("setWebpageUrl:", ArgumentSemantic.Retain)]
 			set
 			{
+				Messaging.Send(this, "setWebpageUrl:", value);
 			}
 		}
 	}

@@ -1,11 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using Foundation;
+using Newtonsoft.Json.Linq;
 using UIKit;
 
 namespace ALVOVIA
 {
     /// <summary>
-    /// Static app-wide settings. The readonly fields are never assigned here, so they stay null or
-    /// 0 unless a static constructor sets them.
+    /// Static app-wide settings. The readonly fields come from the Settings.json file shipped with the app.
     /// </summary>
     public class ApiGlobal
     {
@@ -16,8 +19,7 @@ namespace ALVOVIA
         public static string PasswordReg;
         public static string NickNameReg;
         /// <summary>
-        /// Readonly and not set in this class, so it stays 0 unless set elsewhere; the drop check
-        /// in category sorting compares against it.
+        /// The most categories a user may select; the drop check in category sorting compares against it.
         /// </summary>
         public static readonly int UserCatSelectedMax;
         public static bool TitleStatus;
@@ -53,6 +55,32 @@ namespace ALVOVIA
 
         public ApiGlobal()
         {
+        }
+
+        static ApiGlobal()
+        {
+            var settings = JObject.Parse(File.ReadAllText(NSBundle.MainBundle.PathForResource("Settings", "json")));
+            // A run on this machine may point the app at another local server port.
+            ServiceApiUrli = (Environment.GetEnvironmentVariable("ALVOVIA_SERVER_URL") ?? (string)settings["ServerUrl"]).TrimEnd('/');
+            WebRootUri = ServiceApiUrli;
+            WebSiteNavUri = ServiceApiUrli + (string)settings["WebSiteNavUri"];
+            UserCatSelectedMax = (int)settings["UserCatSelectedMax"];
+            TAG = (string)settings["TAG"];
+            AppKeySharedPreferences = (string)settings["AppKeySharedPreferences"];
+            IntentFilter_FreeWiFiService = (string)settings["IntentFilter_FreeWiFiService"];
+            WxAppid = (string)settings["WxAppid"];
+            WxAppSecret = (string)settings["WxAppSecret"];
+            PhoneReg = @"^1\d{10}$";
+            PasswordReg = @"^\d{1,10}$";
+            NickNameReg = @"^.{1,15}$";
+            paths = NSSearchPath.GetDirectories(NSSearchPathDirectory.DocumentDirectory, NSSearchPathDomain.User);
+            documentsDirectroy = paths[0];
+            RootFilePath = documentsDirectroy;
+            LogPath = Path.Combine(documentsDirectroy, "log");
+            DbPath = Path.Combine(documentsDirectroy, "db");
+            SqlLitePath = Path.Combine(DbPath, "alvovia.db3");
+            WebViewImageCachePath = Path.Combine(NSSearchPath.GetDirectories(NSSearchPathDirectory.CachesDirectory, NSSearchPathDomain.User)[0], "webimage");
+            NewsFormatInfoCachePath = Path.Combine(NSSearchPath.GetDirectories(NSSearchPathDirectory.CachesDirectory, NSSearchPathDomain.User)[0], "newsinfo");
         }
     }
 }

@@ -30,11 +30,11 @@ namespace ALVOVIA
 
         public bool Success
         {
-            set { mSuccess = value; }
+            get { return mSuccess; } set { mSuccess = value; }
         }
         public string ErrorMsg
         {
-            set { mErrorMsg = value; }
+            get { return mErrorMsg; } set { mErrorMsg = value; }
         }
         public DateTime TimeStamp
         {

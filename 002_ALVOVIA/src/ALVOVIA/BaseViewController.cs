@@ -1,11 +1,15 @@
 using Foundation;
 using System;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using UIKit;
+using ALVOVIA.Model;
+using ALVOVIA.WebApi;
 
 namespace ALVOVIA
 {
     /// <summary>
-    /// Common base for the app's view controllers; it only forwards to UIViewController.
+    /// Common base for the app's view controllers, with the login and score calls the account screens share.
     /// </summary>
     public class BaseViewController : UIViewController
     {
@@ -34,6 +38,20 @@ namespace ALVOVIA
         public override void ViewWillAppear(bool animated)
         {
             base.ViewWillAppear(animated);
+        }
+
+
+        protected Task<ReqResult<object>> UserIsExist(string mobile, string password)
+        {
+            return LoginHelper.Instance.LoginAsync(mobile, password);
+        }
+
+        protected async Task<ReqResult<object>> GetAccountScore()
+        {
+            var account = App.Instance.game_account;
+            var answer = await HttpClientHelper.PostAsync<JObject>("score_info",
+                new score_info_req { account = account == null ? null : account.mobile });
+            return ReqResult<object>.From(answer, answer.data == null ? null : (string)answer.data["remain_score"]);
         }
     }
 }

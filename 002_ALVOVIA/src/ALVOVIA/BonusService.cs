@@ -7,7 +7,7 @@ using MBProgressHUD;
 
 namespace ALVOVIA
 {
-    public class BonusService
+    public partial class BonusService
     {
         /// <summary>
         /// While this is null, the news detail page hides its points strip.
@@ -22,6 +22,10 @@ namespace ALVOVIA
     {
         public int RemainScore;
         public int RemainMinute;
+        /// <summary>
+        /// Logins counted since the score was read.
+        /// </summary>
+        public int loginSum;
 
         /// <summary>
         /// Whole hours only, since integer division truncates: 119 minutes gives 1.

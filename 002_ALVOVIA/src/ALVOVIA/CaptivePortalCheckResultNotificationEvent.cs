@@ -30,7 +30,7 @@ namespace ALVOVIA
 
         public InternetStateEnum CheckResult
         {
-            set { mCheckResult = value; }
+            get { return mCheckResult; } set { mCheckResult = value; }
         }
         public DateTime TimeStamp
         {

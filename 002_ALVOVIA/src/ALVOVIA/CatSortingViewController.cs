@@ -18,7 +18,7 @@ namespace ALVOVIA
     /// tapped.
     /// </summary>
     [Register("CatSortingViewController")]
-    public class CatSortingViewController : BaseViewController
+    public partial class CatSortingViewController : BaseViewController
     {
         /// <summary>
         /// Lower bound used in the drop and double-tap checks below.
@@ -72,7 +72,7 @@ namespace ALVOVIA
                 ZenbeTec.Base.DbManager.Instance.Update(new article_cat { column_id = ((all_article_cat_resp)unselCatList[i - MaxSelectedCatCount - 1]).column_id, sort_id = i, is_select = 0 });
 
             selLabels = new List<DraggableLabel>();
-            unselLabels = new List<DraggableLabel>();
+            unselLabels = unselCatList.Select(p => NewLabel(p)).ToList();
             // Both arguments are the unselected scroll view, so label width follows that view's
             // width.
             layouter = new DragLabelLayouter(svwUnSelected, svwUnSelected);
@@ -92,15 +92,14 @@ namespace ALVOVIA
             }
 
 
-            // unselLabels is still empty at this point, so this loop does nothing; no unselected
-            // labels are built in this method.
+            // The unselected labels live in the svwUnSelected scroll view.
             foreach (var label in unselLabels)
             {
                 var rect = this.View.ConvertRectFromView(label.Frame, this.svwUnSelected);
                 lock (this)
                 {
                     label.Frame = rect;
-                    this.View.Add(label);
+                    this.svwUnSelected.Add(label);
                 }
             }
 
@@ -205,12 +204,10 @@ namespace ALVOVIA
                 destLabel.Frame = this.View.ConvertRectFromView(destLabel.Frame, vwSelected);
                 this.View.Add(destLabel);
 
-                // Added and then taken out again by ReAlignLabel, which removes removeLabel from
-                // the list it gets. The label ends up in neither list, so it is not laid out or
-                // saved.
+                // Added at the end of the selected labels, which are then laid out again.
                 selLabels.Add(destLabel);
                 var tempVier = vwSelected;
-                ReAlignLabel(tempVier, destLabel, selLabels);
+                ReAlignLabel(tempVier, null, selLabels);
 
                 #region  当最后一栏移动后  还留在后面 得向前 移动  showCatID
                 // If the moved label ends up last and is the tab shown in the parent screen, the
@@ -288,9 +285,8 @@ namespace ALVOVIA
                 // 确保中心点在父视图的坐标系中不变
 
                 var tempView = vwSelected;
-                // Passes destLabel as the label to remove, so after the swap it is taken out of
-                // selLabels.
-                ReAlignLabel(tempView, destLabel, selLabels);
+                // Nothing is removed: both labels stay and are laid out in their new order.
+                ReAlignLabel(tempView, null, selLabels);
             }
         }
 
@@ -466,28 +462,28 @@ namespace ALVOVIA
                 // Holds the minimum selected count, so the > 0 test only checks that the minimum
                 // is positive.
                 var unSeLabelCount = CatSortingViewController.MinSelectedCatCount;
+                var dest = owner.SelectedLabelAt(label);
 
                 if (unSeLabelCount > 0 && label.Frame.Y >= owner.vwSelected.Frame.Y)
                 {
 
                     var seLableCount = owner.selLabels.Count;
 
-                    if (seLableCount > ApiGlobal.UserCatSelectedMax)
+                    if (owner.unselLabels.Contains(label) && owner.InSelectedArea(label) && seLableCount >= ApiGlobal.UserCatSelectedMax)
                     {
                         AlvoViaDelegate.ToastMsg(String.Format("最多选择{0}项哦~", ApiGlobal.UserCatSelectedMax), 3);
-                        // The dragged label is passed as the first argument with null as the
-                        // destination, so the swap path runs with a null destLabel.
-                        owner.ExchangeSelectedLabel(label, null);
+                        // A full selected group takes no more labels.
+                        label.Center = label.DragOriginCenter;
                     }
-                    else if (seLableCount <= MinSelectedCatCount)
+                    else if (dest == null && owner.selLabels.Contains(label) && !owner.InSelectedArea(label) && seLableCount <= MinSelectedCatCount)
                     {
                         AlvoViaDelegate.ToastMsg(String.Format("至少选择{0}项哦~", MinSelectedCatCount), 3);
                         label.Center = label.DragOriginCenter;
                     }
-                    else if (AlvoViaDelegate.PWindow.ConvertPointToView(label.Center, owner.View).Y < owner.svwUnSelected.Frame.Size.Height + 15)
+                    else if (dest != null || owner.selLabels.Contains(label) != owner.InSelectedArea(label))
                     {// 处理拖放到未选栏目时错误放置到发起点
                         AlvoViaDelegate.ToastMsg(String.Format("已定义到常看频道里了，双击可返回开头"), 3);
-                        owner.ExchangeSelectedLabel(label, null);
+                        owner.MoveDroppedLabel(label, dest);
                     }
                     else
                         label.Center = label.DragOriginCenter;
@@ -517,22 +513,22 @@ namespace ALVOVIA
                     _currentDragLabelActive = false;
                     // Moving to the selected list is allowed only while there are fewer than two
                     // rows' worth (2 × CatetoryRowNum) of selected labels.
-                    if ((AlvoViaDelegate.PWindow.ConvertPointToView(label.Center, owner.View).Y < owner.svwUnSelected.Frame.Size.Height + 15) && owner.selLabels.Count < 2 * ArticleCatViewController.CatetoryRowNum)
+                    if (owner.unselLabels.Contains(label) && owner.selLabels.Count < 2 * ArticleCatViewController.CatetoryRowNum)
                     {
-                        owner.ExchangeSelectedLabel(label, null);
+                        owner.MoveDroppedLabel(label, null);
 
                     }
-                    else if (label.Frame.Y < owner.vwSelected.Frame.Y)
+                    else if (owner.selLabels.Contains(label))
                     {
                         // Removing from the selected list is allowed only while the count stays
                         // above MinSelectedCatCount.
                         if (CatSortingViewController.MinSelectedCatCount < owner.selLabels.Count)
                         {
-                            owner.ExchangeSelectedLabel(null, label);
+                            owner.MoveDroppedLabel(label, null);
                         }
                         else
                         {
-                            AlvoViaDelegate.ToastMsg(String.Format("至少选择{0}项哦~", MinSelectedCatCount), 1.5);
+                            AlvoViaDelegate.ToastMsg(String.Format("至少选择{0}项哦~", MinSelectedCatCount), 1);
                         }
                     }
                     else

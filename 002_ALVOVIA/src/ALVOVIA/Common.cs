@@ -65,7 +65,8 @@ namespace ALVOVIA
 	{
 		NotLoad,
 		OffLineData,
-		OnLineData
+		OnLineData,
+		NewNews
 	}
 
     public enum PushMessageTypeEnum{

@@ -26,7 +26,7 @@ namespace ALVOVIA
 
         public bool IsConnected
         {
-            set { mIsConnected = value; }
+            get { return mIsConnected; } set { mIsConnected = value; }
         }
         public DateTime TimeStamp
         {

@@ -7,7 +7,7 @@ namespace ALVOVIA
     /// Grid settings for tag labels: 10-point margins and gaps, 30-point height, width shared by
     /// ColNum columns.
     /// </summary>
-    public class DragLabelLayouter
+    public partial class DragLabelLayouter
     {
         /// <summary>
         /// 分栏数

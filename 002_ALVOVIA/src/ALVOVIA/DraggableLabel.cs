@@ -121,17 +121,15 @@ namespace ALVOVIA
                 ZoomOutLabel();
 
                 // Return animation speed is fixed at 300 points per second: a 150-point drag takes
-                // 0.5 s to go back.
+                // 0.5 s; the label stays where it was dropped and the delegate sends it on or back.
                 nfloat distance = AppCM.DistanceBetweenPoints(DragOriginCenter, this.Center);
                 double time = (distance / 300);
                 UIView.BeginAnimations(null, IntPtr.Zero);
                 UIView.SetAnimationDuration(time);
-                Center = DragOriginCenter;
                 UIView.CommitAnimations();
 
 
-                // The delegate runs after Center has been set back to DragOriginCenter inside the
-                // animation block, so it reads the home position, not the drop position.
+                // The delegate reads the drop position and moves the label on or back home.
                 if (DragDelegate != null)
                 {
                     DragDelegate.DraggableLabelDragEnd(this);

@@ -220,7 +220,7 @@ namespace ALVOVIA
                     Tost.MakeText("发送成功", Tost.LENGTH_LONG).Show();
                     if (resp.Result.result == (int)ResultType.OK)
                     {
-
+                        this.verify_code = resp.Result.verify_code;
                     }
                     else
                     {

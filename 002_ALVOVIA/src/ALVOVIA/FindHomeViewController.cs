@@ -53,6 +53,7 @@ namespace ALVOVIA
             webView.LoadStarted += new EventHandler(webViewLoadStarted);
             webView.LoadFinished += new EventHandler(webViewLoadFinished);
             webView.LoadError += new EventHandler(webViewLoadError);
+            webView.LoadRequest(new NSUrlRequest(new NSUrl(ApiGlobal.WebSiteNavUri)));
         }
 
         public override void DidMoveToParentViewController(UIViewController parent)

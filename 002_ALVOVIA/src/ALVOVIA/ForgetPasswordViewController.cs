@@ -128,6 +128,7 @@ namespace ALVOVIA
             };
             View.AddSubview(hud);
             hud.Show(true);
+            mset_password_req = new set_password_req { account = msend_verify_code_req.mobile, verify_code = code, password = password };
             var resp = await WebCommon.SetPasswordAsync(mset_password_req);
             hud.Hide(true);
             if (resp.StatusCode == System.Net.HttpStatusCode.OK)

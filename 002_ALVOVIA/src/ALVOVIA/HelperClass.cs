@@ -16,7 +16,7 @@ namespace ALVOVIA
     /// <summary>
     /// helper
     /// </summary>
-    public class Helper
+    public partial class Helper
     {
 		public Helper()
 		{

@@ -37,15 +37,15 @@ namespace ALVOVIA
 
         public double Longitude
         {
-            set { mLongitude = value; }
+            get { return mLongitude; } set { mLongitude = value; }
         }
         public double Latitude
         {
-            set { mLatitude = value; }
+            get { return mLatitude; } set { mLatitude = value; }
         }
         public int MinutesFromLast
         {
-            set { mMinutesFromLast = value; }
+            get { return mMinutesFromLast; } set { mMinutesFromLast = value; }
         }
 
         public override string EventId

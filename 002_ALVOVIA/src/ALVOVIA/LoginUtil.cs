@@ -13,29 +13,29 @@ namespace ALVOVIA
 {
     public class getLoginInfo : Object
     {
-        static  LoginStatusEnum loginStatus = LoginStatusEnum.IsNotLogin;
+        static  LoginStatusEnum loginStatus = LoginStatusEnum.NotLogin;
         static  string udid;
-        static  ALVOVIA.Model.UserScore score;
+        static  ALVOVIA.UserScore score;
 
         private getLoginInfo()
         {
         }
 
-        public static ALVOVIA.BLL.UserInfo CurrentUser { get { return currentUser; } }
+        public static ALVOVIA.BLL.UserInfo CurrentUser { get { return ALVOVIA.WebApi.UserCenter.UserInfo; } }
         public static LoginStatusEnum  LoginStatus 
         { 
             set 
             {
                 loginStatus = value;
-                if (value == LoginStatusEnum.IsLogin)
+                if (value == LoginStatusEnum.Logined)
                 {
                     //积分任务 计为登陆
                     new TaskBiz().TaskSign();
                 }
-                else if (value == LoginStatusEnum.IsLogin_ByCache)
+                else if (value == LoginStatusEnum.LoginedLocal)
                 {
                 }
-                else if (value == LoginStatusEnum.IsNotLogin)
+                else if (value == LoginStatusEnum.NotLogin)
                 {
                     cnt = 3;
                 }
@@ -47,13 +47,13 @@ namespace ALVOVIA
         {
             get 
             {
-                return loginStatus != LoginStatusEnum.IsNotLogin;
+                return loginStatus != LoginStatusEnum.NotLogin;
             }
         }
 
         public static void Logout()
         {
-            LoginStatus = LoginStatusEnum.IsNotLogin;
+            LoginStatus = LoginStatusEnum.NotLogin;
             LoginHelper.Instance.currentUser = null;
         }
         public static void BackgroundLogin()
@@ -72,7 +72,7 @@ namespace ALVOVIA
             }
             else
             {
-                LoginStatus = LoginStatusEnum.IsNotLogin;
+                LoginStatus = LoginStatusEnum.NotLogin;
             }
         }
         static int cnt;
@@ -86,7 +86,7 @@ namespace ALVOVIA
                     return "";
                 }
 
-                return CurrentUser.city;
+                return CurrentUser.City;
             }
         }
 
@@ -98,7 +98,7 @@ namespace ALVOVIA
                 {
                     return ""; ;
                 }
-                return CurrentUser.userId;
+                return CurrentUser.Id.ToString();
             }
         }
 
@@ -110,7 +110,7 @@ namespace ALVOVIA
                 {
                     return ""; ;
                 }
-                return CurrentUser.account;
+                return CurrentUser.Account;
             }
         }
 

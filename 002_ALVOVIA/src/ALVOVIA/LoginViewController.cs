@@ -7,6 +7,7 @@ using System.Drawing;
 
 using MBProgressHUD;
 using ToastIOS;
+using SDWebImage;
 
 using ALVOVIA.BLL;
 using ALVOVIA.Model;
@@ -62,7 +63,7 @@ namespace ALVOVIA
             }, UIKit.UIControlEvent.TouchUpInside);
             this.btnForgetPassword.AddTarget((s, e) =>
             {
-                AppPage.OpenPage("EditPasswordViewController", UIKit.UIViewAnimationOptions.TransitionFlipFromRight);
+                AppPage.OpenPage("ForgetPasswordViewController", UIKit.UIViewAnimationOptions.TransitionFlipFromRight);
 			}, UIKit.UIControlEvent.TouchUpInside);
         }
 

@@ -38,12 +38,12 @@ namespace ALVOVIA
 
         public string NewCatIds
         {
-            set { mNewCatIds = value; }
+            get { return mNewCatIds; } set { mNewCatIds = value; }
         }
 
         public string LastMoveCatId
         {
-            set { mLastMoveCatId = value; }
+            get { return mLastMoveCatId; } set { mLastMoveCatId = value; }
         }
 
         public override string EventId

@@ -24,6 +24,7 @@ using SDWebImage;
 namespace ALVOVIA
 {
 using AssetsLibrary;
+using MBProgressHUD;
 
 	/// <summary>
 	/// 自定义新闻显示页面
@@ -99,6 +100,8 @@ using AssetsLibrary;
 				{
 					if (resp.code == 1) 
 					{
+						this.article = resp.data;
+						this.webView.LoadRequest(new NSUrlRequest(new NSUrl(this.article.url)));
 						this.initData ();
 					}
 
@@ -319,7 +322,7 @@ using AssetsLibrary;
 			int fontSize = fontSizeDict[fontSizeIndex];
 
 			string adjustFontSizeJs = "ALVOVIA_Global_Js.setFontSize('"+fontSize+"px');";
-			this.webView.EvaluatingJavaScript (adjustFontSizeJs);
+			this.webView.EvaluateJavascript (adjustFontSizeJs);
 
 			foreach (UILabel lbl in viewsToTransition) 
 			{
@@ -665,7 +668,7 @@ using AssetsLibrary;
 
 			UITapGestureRecognizer tgr5 = new UITapGestureRecognizer (() => {
 				//生成分享图标
-				this.webView.EvaluatingJavaScript("ALVOVIA_Global_Js.shareScore();");
+				this.webView.EvaluateJavascript("ALVOVIA_Global_Js.shareScore();");
 			});
 			this.View.AddGestureRecognizer(tgr5);
 
@@ -839,7 +842,7 @@ using AssetsLibrary;
 							});  
 						}
 						catch(Exception ex) {
-							Util.ShowAlert(this,"提示","保存失败");
+							new UIAlertView("提示", "保存失败", null, "确定").Show();
 
 						}
 					}

@@ -58,6 +58,7 @@ namespace ALVOVIA
             // the pair balanced, or the status bar indicator stays on.
             webView.LoadFinished += webViewLoadFinished;
             webView.LoadError += webViewLoadError;
+            vWebError.AddGestureRecognizer(new UITapGestureRecognizer(vWebErrorTouch));
 
             // 开始
             progressValue = 0;

@@ -45,8 +45,8 @@ namespace ALVOVIA
          UIImageView imvGold6;
          UIImageView imvGold7;
          UIImageView imvGold8;
-         UILabel lblGold;
-         UILabel lblAddGold;
+         UILabel lblGold = new UILabel();
+         UILabel lblAddGold = new UILabel();
          /// <summary>
          /// Static and shared by every page; it must exist before Bind runs. It holds at most eight
          /// ids, and ids after the eighth are never added.
@@ -185,11 +185,11 @@ namespace ALVOVIA
          {
              MBProgressHUD.MTMBProgressHUD hud = CommonHelper.ShowPreloader(this.View);
              var req = new article_album_list_req();
-             req.id = NewsId;
-             var resp =await req.Request<article_album_list_resp>();
-             if (resp.success)
+             req.article_id = NewsId;
+             var resp =await req.Request<List<article_album_list_resp>>();
+             if (resp.result == 1)
              {
-                 marticle_album_list_resp= resp.Data;
+                 marticle_album_list_resp= resp.data;
                  hud.Hidden = true;
                  // Each picture adds its own scroll view on top of the previous one, so the last
                  // picture is the one visible first. A double tap hides the top layer after one

@@ -16,7 +16,7 @@ using ALVOVIA.WebApi;
 namespace ALVOVIA
 {
     [Register("NewsWebViewController")]
-    public class NewsWebViewController : BaseViewController
+    public partial class NewsWebViewController : BaseViewController
     {
         public string strArticle = null;
         public string type = null;
@@ -56,6 +56,10 @@ namespace ALVOVIA
 
             var webErrorTap = new UITapGestureRecognizer(vWebErrorTouch);
             vWebError.AddGestureRecognizer(webErrorTap);
+
+            wvNews.LoadStarted += webViewLoadStarted;
+            wvNews.LoadFinished += webViewLoadFinished;
+            wvNews.LoadError += webViewLoadError;
 
             progressView = new UIProgressView(new CGRect(0, 0, View.Frame.Size.Width, 2));
 
@@ -114,7 +118,7 @@ namespace ALVOVIA
             }
             else
             {
-                this.BindView();
+                // BindView already ran from ViewDidLoad.
             }
         }
 
@@ -129,7 +133,7 @@ namespace ALVOVIA
             {
                 ShareObj.ShareToCallback callback = (string arg1, string arg2, string arg3, string arg4) => 
                 {
-                    new ScoreOperationBiz().UpdateAppOperationTimes( ALVOVIA.Common.ScoreEventType.EVT_ARTILCE_SHARE_URL);
+                    new ScoreOperationBiz().UpdateAppOperationTimes( ALVOVIA.Common.ScoreEventType.NEWS_SHARE);
                     Success(arg1,arg2,arg3,arg4);
                 };
                 new ShareObj().ShareTo("", article.share_title, article.share_summary, this.article.share_url == null ? article.url : this.article.share_url, article.share_articleid, 0, callback);
@@ -143,7 +147,7 @@ namespace ALVOVIA
 
                     ShareObj.ShareToCallback callback = (string arg1, string arg2, string arg3, string arg4) => 
                     {
-                        new ScoreOperationBiz().UpdateAppOperationTimes( ALVOVIA.Common.ScoreEventType.EVT_ARTILCE_SHARE_URL);
+                        new ScoreOperationBiz().UpdateAppOperationTimes( ALVOVIA.Common.ScoreEventType.NEWS_SHARE);
                         Success(arg1,arg2,arg3,arg4);
                     };
                     new ShareObj().ShareTo("", jsoHotspot.title, jsoHotspot.share_summary, jsoHotspot.url, jsoHotspot.share_articleid, 0,callback);
@@ -240,7 +244,7 @@ namespace ALVOVIA
 
         async void closeProgress(Foundation.NSTimer obj)
         {
-            var task = LoginHelper.Instance.LoginViaScoreHistory(ALVOVIA.Common.ScoreEventType.EVT_ARTILCE_VIEW_DETAIL
+            var task = LoginHelper.Instance.LoginViaScoreHistory(ALVOVIA.Common.ScoreEventType.NEWS_VIEW
                                                                 , "article_id=" + article.id
                                                                 , async (prms) =>
                                                                 {

@@ -37,12 +37,12 @@ namespace ALVOVIA
 
       public PushMessageTypeEnum MsgType
       {
-          set { mMsgType = value; }
+          get { return mMsgType; } set { mMsgType = value; }
       }
 
       public string MsgParam
       {
-          set { mMsgParam = value; }
+          get { return mMsgParam; } set { mMsgParam = value; }
       }
 
       public override string EventId

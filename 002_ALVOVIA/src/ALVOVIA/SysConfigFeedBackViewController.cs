@@ -106,11 +106,11 @@ namespace ALVOVIA
             {
                 var hud = CommonHelper.ShowPreloader(this.View);
 
-                var req = new feedback_req(){feedback=txtFeedBack.Text.Trim(),contact=tfdContact.Text.Trim(),os ="ios"};
+                var req = new feedback_req(){desc=txtFeedBack.Text.Trim(),contact=tfdContact.Text.Trim(),os ="ios"};
                 var resp = await req.Request<feedback_resp>();
                 // On success the form is cleared and the toast is shown, and the page pops one
                 // second later.
-                if (resp.success)
+                if (resp.result == 1)
                 {
                     txtFeedBack.Text = string.Empty;
                     tfdContact.Text = string.Empty;

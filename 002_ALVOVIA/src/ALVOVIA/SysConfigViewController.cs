@@ -41,6 +41,7 @@ namespace ALVOVIA
             #region
 
             vCache.AddGestureRecognizer(new UITapGestureRecognizer(vCacheTouch));
+            vHotline.AddGestureRecognizer(new UITapGestureRecognizer(vHotlineTouch));
             vAbout.AddGestureRecognizer(new UITapGestureRecognizer(vAboutTouch));
             vSetFont.AddGestureRecognizer(new UITapGestureRecognizer(vSetFontTouch));
 

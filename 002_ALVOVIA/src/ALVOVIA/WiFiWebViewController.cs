@@ -61,7 +61,7 @@ namespace ALVOVIA {
 
             // For local content the request points at the bundle path, the same base URL that
             // LoadHtmlString gets, so relative resources resolve from the bundle.
-            this.urlRequest = webUrl.StartsWith ("http://") ? (new NSUrlRequest(new NSUrl(webUrl,true))) : (new NSUrlRequest (new NSUrl (NSBundle.MainBundle.BundlePath, true)));
+            this.urlRequest = webUrl.StartsWith ("http://") ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest (new NSUrl (NSBundle.MainBundle.BundlePath, true)));
 
 			// Handlers are attached before loading so the first LoadStarted reaches them.
 			webView.LoadStarted += new EventHandler (webViewLoadStarted);

@@ -1,7 +1,7 @@
 namespace ALVOVIA
 {
 	/// <summary>
-	/// Feedback request model. All five values can only be set, and each starts as null.
+	/// Feedback request model. Each value starts as null.
 	/// </summary>
 	public class feedback_req
 	{	
@@ -15,25 +15,26 @@ namespace ALVOVIA
 		{			
 		}
 
+		public string os { get; set; }
 		public string account
 		{ 
-			set { this.m_account = value; }		
+			get { return this.m_account; } set { this.m_account = value; }		
 		}
 		public string udid
 		{ 
-			set { this.m_udid = value; }		
+			get { return this.m_udid; } set { this.m_udid = value; }		
 		}
 		public string model
 		{ 
-			set { this.m_model = value; }		
+			get { return this.m_model; } set { this.m_model = value; }		
 		}
 		public string desc
 		{ 
-			set { this.m_desc = value; }		
+			get { return this.m_desc; } set { this.m_desc = value; }		
 		}
 		public string contact
 		{ 
-			set { this.m_contact = value; }		
+			get { return this.m_contact; } set { this.m_contact = value; }		
 		}
 		
 	}

@@ -1,7 +1,7 @@
 namespace ALVOVIA
 {
 	/// <summary>
-	/// Request model whose three values can be set but not read back from outside.
+	/// Request model for a new portrait: the JPEG bytes and the account they belong to.
 	/// </summary>
 	public class set_account_portrait_req
 	{
@@ -12,6 +12,18 @@ namespace ALVOVIA
 		public set_account_portrait_req()
 		{			
 		}
+
+		public byte[] account_portrait { get; set; }
+
+		public string user_id { get; set; }
+
+		public string login_token { get; set; }
+
+		public string mobile { get; set; }
+
+		public string password { get; set; }
+
+		public string time_stamp { get; set; }
 
 		public string account
 		{ 

@@ -1,7 +1,7 @@
 namespace ALVOVIA
 {
 	/// <summary>
-	/// Response model whose path can be set but not read back from outside.
+	/// Response model carrying the URL of the stored portrait.
 	/// </summary>
 	public class set_account_portrait_resp
 	{
@@ -14,6 +14,7 @@ namespace ALVOVIA
 	
 		public string path	
 		{ 
+			get { return this.m_path; }
 			set { this.m_path = value; }		
 		}
 

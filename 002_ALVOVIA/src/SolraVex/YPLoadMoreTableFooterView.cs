@@ -23,16 +23,13 @@ namespace SolraVex
         public YPLoadMoreTableFooterView(CGRect rect)
         {
             CreateViews(rect);
+            State = YPPullState.PullNormal;
         }
 
 
-        /// <summary>
-        /// Setter only: it updates the visuals but never assigns _state, so _state keeps its
-        /// default and the checks that compare it never see a new value.
-        /// </summary>
         public YPPullState State
         {
-            set { UpdateState(value); }
+            set { UpdateState(value); _state = value; }
         }
 
         //创建View

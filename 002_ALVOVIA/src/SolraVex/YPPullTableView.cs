@@ -1,6 +1,7 @@
 using System;
 using CoreGraphics;
 using UIKit;
+using ALVOVIA;
 
 
 namespace SolraVex
@@ -65,7 +66,6 @@ namespace SolraVex
             pullBackgroundColor = YPPullValue.DEFAULT_BACKGROUND_COLOR;
             pullTextColor = YPPullValue.DEFAULT_TEXT_COLOR;
 
-            ConfigDisplayProperties();
 
             pullTableIsRefreshing = false;
             pullTableIsLoadingMore = false;
@@ -73,6 +73,7 @@ namespace SolraVex
             pullDelegate = new PullTableViewDelegate();
             pullHeaderDelegate = new PullTableHeaderDelegate(this);
             pullFooterDelegate = new PullTableFooterDelegate(this);
+            ConfigDisplayProperties();
         }
 
         public abstract void PullTableViewDidTriggerRefresh();

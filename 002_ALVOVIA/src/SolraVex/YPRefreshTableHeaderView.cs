@@ -4,6 +4,7 @@ using CoreAnimation;
 using CoreGraphics;
 using Foundation;
 using UIKit;
+using ALVOVIA;
 
 namespace SolraVex
 {
@@ -11,7 +12,7 @@ namespace SolraVex
     /// Header that sits above the table content and shows last-update time, status text, an arrow
     /// and a spinner.
     /// </summary>
-    public class YPRefreshTableHeaderView : UIView
+    public partial class YPRefreshTableHeaderView : UIView
     {
         public YPRefreshTableHeaderDelegate _delegate;
         private YPPullState _state;
@@ -25,13 +26,14 @@ namespace SolraVex
         public YPRefreshTableHeaderView(CGRect rect)
         {
             CreateViews(rect);
+            State = YPPullState.PullNormal;
         }
 
 
         //状态
         public YPPullState State
         {
-            set { UpdateState(value); }
+            set { UpdateState(value); _state = value; }
         }
 
 
@@ -140,15 +142,12 @@ namespace SolraVex
             if (isLoading) return;
             if (scrollView.Dragging)//拖动中
             {
-                // offset + height - contentHeight > 65 - height reduces to offset > 65 -
-                // contentHeight, so the trigger depends on content size, not just on pull
-                // distance.
-                if (_state == YPPullState.PullRefreshing && scrollView.ContentOffset.Y + scrollView.Bounds.Size.Height - scrollView.ContentSize.Height <
-                    YPPullValue.PULL_TRIGGER_HEIGHT - scrollView.Bounds.Size.Height)
+                // The header arms once the table is pulled down past the trigger height.
+                if (_state == YPPullState.PullRefreshing && scrollView.ContentOffset.Y > -YPPullValue.PULL_TRIGGER_HEIGHT)
                 {
                     State = YPPullState.PullNormal;//继续
                 }//顺滑
-                else if (_state == YPPullState.PullNormal && scrollView.ContentOffset.Y + scrollView.Bounds.Size.Height - scrollView.ContentSize.Height > YPPullValue.PULL_TRIGGER_HEIGHT - scrollView.Bounds.Size.Height &&
+                else if (_state == YPPullState.PullNormal && scrollView.ContentOffset.Y < -YPPullValue.PULL_TRIGGER_HEIGHT &&
                     scrollView.Bounds.Size.Height-scrollView.ContentOffset.Y>0)
                 {
                     State = YPPullState.PullRefreshing;
@@ -160,11 +159,11 @@ namespace SolraVex
         public void YPRefreshScrollViewDidEndDragging(UIScrollView scrollView)
         {
             if (isLoading) return;
-            // Skips the trigger when the view is scrolled past the content end, so a bottom
-            // overscroll is not taken for a pull-down.
-            if(scrollView.ContentOffset.Y+scrollView.Bounds.Size.Height>scrollView.ContentSize.Height)return;//渲染前bug
+            // Skips the trigger when the view is scrolled down, so a bottom overscroll is not
+            // taken for a pull-down.
+            if(scrollView.ContentOffset.Y>0)return;//渲染前bug
 
-            if (scrollView.ContentOffset.Y + scrollView.Bounds.Size.Height - scrollView.ContentSize.Height > YPPullValue.PULL_TRIGGER_HEIGHT - scrollView.Bounds.Size.Height)
+            if (scrollView.ContentOffset.Y < -YPPullValue.PULL_TRIGGER_HEIGHT)
             {
                 StartAnimatingWithScrollView(scrollView);
 

@@ -46,7 +46,7 @@ namespace ALVOVIA.BLL
             new WiFiContext();
         }
 
-        public InternetStateEnum InternetState { set { internetState = value; } }
+        public InternetStateEnum InternetState { get { return internetState; } set { internetState = value; } }
         public InUseNetworkTypeEnum InUseNetworkType { set { inUseNetworkType = value; } }
         public string CurrentSsid { set { currentSsid = value; } }
         public AuthStateEnum AuthState { set { authState = value; } }
@@ -64,7 +64,7 @@ namespace ALVOVIA.BLL
             // InternetState as it was.
             if (state == ALVOVIA.Context.NetState.NotReachable)
             {
-                this.InternetState = InternetStateEnum.NoInternet;
+                this.InternetState = InternetStateEnum.NoNetwork;
             }
         }
 

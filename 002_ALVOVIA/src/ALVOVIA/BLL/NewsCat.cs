@@ -4,7 +4,7 @@ using ALVOVIA.Model;
 
 namespace ALVOVIA.BLL
 {
-    public class NewsCat
+    public partial class NewsCat
     {
         private all_article_cat_resp catInfo;
         private article_list_req req;
@@ -29,7 +29,7 @@ namespace ALVOVIA.BLL
 
         public int PageIndex
         {
-            get { return this.req.page; }
+            get { return this.req.page_index; }
         }
 
         public DateTime LastReloadTime { get; set; }

@@ -61,12 +61,12 @@ namespace ALVOVIA.BLL
         public static async void CreateInstance()
         {
             //防止重复加载数据
-            if(instance != null)
+            if(instance != null && !instance.isInit)
             {
                 return;
             }
 
-            instance = new NewsMap();
+            instance = instance ?? new NewsMap();
 
             List<all_article_cat_resp> allCats,
                 userCatList;
@@ -205,6 +205,7 @@ namespace ALVOVIA.BLL
 
             if (resp.code == (int)msgLib.ResultCode.SuccessMessage)
             {
+                this.oldMap = this.newsMap;
             }
             else
             {

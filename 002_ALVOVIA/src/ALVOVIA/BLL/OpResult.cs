@@ -1,6 +1,6 @@
 namespace ALVOVIA.BLL
 {
-    public class OpResult
+    public partial class OpResult
     {
         public bool success;
         public string msg;

@@ -2,6 +2,10 @@ namespace ALVOVIA.BLL
 {
     public class UserInfo
     {
+        public int Id { get; set; }
+
+        public string City { get; set; }
+
         public string Account { get; set; }
 
         public string Nickname { get; set; }

@@ -1,8 +1,7 @@
 namespace ALVOVIA.Model
 {
 	/// <summary>
-	/// Request body for updating account details, keyed by account and udid. Every setter has an
-	/// empty body, so values assigned here never reach the private fields.
+	/// Request body for updating account details, keyed by account and udid.
 	/// </summary>
 	public class set_account_info_req
 	{
@@ -18,44 +17,40 @@ namespace ALVOVIA.Model
         
 		private string _properties;
         
-		/// <summary>
-		/// Setter only, with no getter, so a serializer reading public getters finds nothing to
-		/// write from this property.
-		/// </summary>
 		public string account
 		{
-			set
-			{}
+			get { return _account; }
+			set { _account = value; }
 		}
         
 		public string udid
 		{
-			set
-			{}
+			get { return _udid; }
+			set { _udid = value; }
 		}
         
 		public string nickname
 		{
-			set
-			{}
+			get { return _nickname; }
+			set { _nickname = value; }
 		}
         
 		public string sex
 		{
-			set
-			{}
+			get { return _sex; }
+			set { _sex = value; }
 		}
         
 		public string password
 		{
-			set
-			{}
+			get { return _password; }
+			set { _password = value; }
 		}
         
 		public string properties
 		{
-			set
-			{}
+			get { return _properties; }
+			set { _properties = value; }
 		}
 	}
 
@@ -65,6 +60,8 @@ namespace ALVOVIA.Model
 	/// </summary>
 	public class set_nickname_req
 	{
+		public string login_token { get; set; }
+
 		private string _account;
         
 		private string _udid;
@@ -73,20 +70,20 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
-			set
-			{}
+			get { return _account; }
+			set { _account = value; }
 		}
         
 		public string udid
 		{
-			set
-			{}
+			get { return _udid; }
+			set { _udid = value; }
 		}
         
 		public string nickname
 		{
-			set
-			{}
+			get { return _nickname; }
+			set { _nickname = value; }
 		}
 	}
 
@@ -94,11 +91,12 @@ namespace ALVOVIA.Model
 	{}
 
 	/// <summary>
-	/// Carries account, udid and the new password. Assignments are discarded, like every setter in
-	/// this file.
+	/// Carries account, udid, the verify code sent to the account's mobile and the new password.
 	/// </summary>
 	public class set_password_req
 	{
+		public string verify_code { get; set; }
+
 		private string _account;
         
 		private string _udid;
@@ -107,25 +105,27 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
-			set
-			{}
+			get { return _account; }
+			set { _account = value; }
 		}
         
 		public string udid
 		{
-			set
-			{}
+			get { return _udid; }
+			set { _udid = value; }
 		}
         
 		public string password
 		{
-			set
-			{}
+			get { return _password; }
+			set { _password = value; }
 		}
 	}
 
 	public class set_password_resp
-	{}
+	{
+		public ALVOVIA.BLL.OpResult error { get; set; }
+	}
 
 	/// <summary>
 	/// Declares the same six members as set_account_info_req, and nothing here holds image data.
@@ -146,38 +146,38 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
-			set
-			{}
+			get { return _account; }
+			set { _account = value; }
 		}
         
 		public string udid
 		{
-			set
-			{}
+			get { return _udid; }
+			set { _udid = value; }
 		}
         
 		public string nickname
 		{
-			set
-			{}
+			get { return _nickname; }
+			set { _nickname = value; }
 		}
         
 		public string sex
 		{
-			set
-			{}
+			get { return _sex; }
+			set { _sex = value; }
 		}
         
 		public string password
 		{
-			set
-			{}
+			get { return _password; }
+			set { _password = value; }
 		}
         
 		public string properties
 		{
-			set
-			{}
+			get { return _properties; }
+			set { _properties = value; }
 		}
 	}
 
@@ -189,6 +189,8 @@ namespace ALVOVIA.Model
 	/// </summary>
 	public class set_sex_req
 	{
+		public string login_token { get; set; }
+
 		private string _account;
         
 		private string _udid;
@@ -197,20 +199,20 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
-			set
-			{}
+			get { return _account; }
+			set { _account = value; }
 		}
         
 		public string udid
 		{
-			set
-			{}
+			get { return _udid; }
+			set { _udid = value; }
 		}
         
 		public string sex
 		{
-			set
-			{}
+			get { return _sex; }
+			set { _sex = value; }
 		}
 	}
 

@@ -1,8 +1,7 @@
 namespace ALVOVIA.Model
 {
 	/// <summary>
-	/// Ad slot names used as adtype values. None is assigned here, so all are null, and app_start
-	/// is null explicitly.
+	/// Ad slot names used as adtype values; app_start is null explicitly.
 	/// </summary>
 	public class ad_type
 	{
@@ -27,7 +26,7 @@ namespace ALVOVIA.Model
 		public static string home_main;
         
 		//// 频道顶部广告。
-		public static string channel_head;
+		public static string channel_head = "channel_head";
         
 		//// 频道底部广告。
 		public static string channel_foot;
@@ -37,7 +36,7 @@ namespace ALVOVIA.Model
 	}
 
 	/// <summary>
-	/// Ad list query. limit and cat_id narrow the result, and their setters discard the value.
+	/// Ad list query. limit and cat_id narrow the result.
 	/// </summary>
 	public class adv_list_req
 	{
@@ -48,7 +47,7 @@ namespace ALVOVIA.Model
 		private string _adtype;
         
 		/// <summary>
-		/// Defaults to 0 because its setter never stores a value.
+		/// 0 asks for all.
 		/// </summary>
 		private int _limit;
         
@@ -56,32 +55,37 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
+			get { return _account; }
 			set
-			{}
+			{ _account = value; }
 		}
         
 		public string udid
 		{
+			get { return _udid; }
 			set
-			{}
+			{ _udid = value; }
 		}
         
 		public string adtype
 		{
+			get { return _adtype; }
 			set
-			{}
+			{ _adtype = value; }
 		}
         
 		public int limit
 		{
+			get { return _limit; }
 			set
-			{}
+			{ _limit = value; }
 		}
         
 		public string cat_id
 		{
+			get { return _cat_id; }
 			set
-			{}
+			{ _cat_id = value; }
 		}
 	}
 
@@ -106,44 +110,51 @@ namespace ALVOVIA.Model
         
 		public string src
 		{
+			get { return _src; }
 			set
-			{}
+			{ _src = value; }
 		}
         
 		public string text
 		{
+			get { return _text; }
 			set
-			{}
+			{ _text = value; }
 		}
         
 		public string link
 		{
+			get { return _link; }
 			set
-			{}
+			{ _link = value; }
 		}
         
 		public string type
 		{
+			get { return _type; }
 			set
-			{}
+			{ _type = value; }
 		}
         
 		public string id
 		{
+			get { return _id; }
 			set
-			{}
+			{ _id = value; }
 		}
         
 		public string height
 		{
+			get { return _height; }
 			set
-			{}
+			{ _height = value; }
 		}
         
 		public string width
 		{
+			get { return _width; }
 			set
-			{}
+			{ _width = value; }
 		}
 	}
 

@@ -23,8 +23,8 @@ namespace ALVOVIA.Model
 	}
 
 	/// <summary>
-	/// One category. cat_sort is an int ordering key, and it stays 0 because the setter ignores
-	/// assignments.
+	/// One category. cat_sort is an int ordering key; column_id, name and is_select are the same
+	/// category as kept on this phone.
 	/// </summary>
 	public class all_article_cat_resp
 	{
@@ -36,21 +36,38 @@ namespace ALVOVIA.Model
         
 		public string cat_id
 		{
+			get { return _cat_id; }
 			set
-			{}
+			{ _cat_id = value; }
 		}
         
 		public string cat_title
 		{
+			get { return _cat_title; }
 			set
-			{}
+			{ _cat_title = value; }
 		}
         
 		public int cat_sort
 		{
+			get { return _cat_sort; }
 			set
-			{}
+			{ _cat_sort = value; }
 		}
+
+		public string column_id
+		{
+			get { return _cat_id; }
+			set { _cat_id = value; }
+		}
+
+		public string name
+		{
+			get { return _cat_title; }
+			set { _cat_title = value; }
+		}
+
+		public int is_select { get; set; }
 	}
 
 	/// <summary>
@@ -66,20 +83,23 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
+			get { return _account; }
 			set
-			{}
+			{ _account = value; }
 		}
         
 		public string udid
 		{
+			get { return _udid; }
 			set
-			{}
+			{ _udid = value; }
 		}
         
 		public string article_id
 		{
+			get { return _article_id; }
 			set
-			{}
+			{ _article_id = value; }
 		}
 	}
 
@@ -104,50 +124,56 @@ namespace ALVOVIA.Model
         
 		public string id
 		{
+			get { return _id; }
 			set
-			{}
+			{ _id = value; }
 		}
         
 		public string article_id
 		{
+			get { return _article_id; }
 			set
-			{}
+			{ _article_id = value; }
 		}
         
 		public string img_url
 		{
+			get { return _img_url; }
 			set
-			{}
+			{ _img_url = value; }
 		}
         
 		public string remark
 		{
+			get { return _remark; }
 			set
-			{}
+			{ _remark = value; }
 		}
         
 		public string title
 		{
+			get { return _title; }
 			set
-			{}
+			{ _title = value; }
 		}
         
 		public string source
 		{
+			get { return _source; }
 			set
-			{}
+			{ _source = value; }
 		}
         
 		public string add_time
 		{
+			get { return _add_time; }
 			set
-			{}
+			{ _add_time = value; }
 		}
 	}
 
 	/// <summary>
-	/// Paged article query. page_index and page_size both remain 0 because their setters never
-	/// store a value.
+	/// Paged article query: page_index counts from 1, page_size articles a page.
 	/// </summary>
 	public class article_list_req
 	{
@@ -163,32 +189,37 @@ namespace ALVOVIA.Model
         
 		public string account
 		{
+			get { return _account; }
 			set
-			{}
+			{ _account = value; }
 		}
         
 		public string udid
 		{
+			get { return _udid; }
 			set
-			{}
+			{ _udid = value; }
 		}
         
 		public string cat_id
 		{
+			get { return _cat_id; }
 			set
-			{}
+			{ _cat_id = value; }
 		}
         
 		public int page_index
 		{
+			get { return _page_index; }
 			set
-			{}
+			{ _page_index = value; }
 		}
         
 		public int page_size
 		{
+			get { return _page_size; }
 			set
-			{}
+			{ _page_size = value; }
 		}
 	}
 
@@ -211,39 +242,60 @@ namespace ALVOVIA.Model
         
 		public string id
 		{
+			get { return _id; }
 			set
-			{}
+			{ _id = value; }
 		}
         
 		public string title
 		{
+			get { return _title; }
 			set
-			{}
+			{ _title = value; }
 		}
         
 		public string content_type
 		{
+			get { return _content_type; }
 			set
-			{}
+			{ _content_type = value; }
 		}
         
 		public string img_url
 		{
+			get { return _img_url; }
 			set
-			{}
+			{ _img_url = value; }
 		}
         
 		public string zhaiyao
 		{
+			get { return _zhaiyao; }
 			set
-			{}
+			{ _zhaiyao = value; }
 		}
         
 		public string content_url
 		{
+			get { return _content_url; }
 			set
-			{}
+			{ _content_url = value; }
 		}
+
+		public string url { get; set; }
+
+		public string share_title { get; set; }
+
+		public string share_summary { get; set; }
+
+		public string share_url { get; set; }
+
+		public string share_articleid { get; set; }
+
+		/// <summary>
+		/// Set on articles that came from the social pages; null for the news lists.
+		/// </summary>
+		public string from_type { get; set; }
 	}
 
 	/// <summary>

@@ -9,7 +9,7 @@ namespace ALVOVIA.Data.Simple
     public class AccountConfig
     {
         //帐号
-        public static readonly string KEY_ACCOUNT_IDENTITY = null;
+        public static readonly string KEY_ACCOUNT_IDENTITY = "AccountIdentity";
         //密码
         public static readonly string KEY_ACCOUNT_PWD = "AccountPWD";
 
@@ -49,19 +49,34 @@ namespace ALVOVIA.Data.Simple
             preferences.SetString(guid, AccountConfig.KEY_ACCOUNT_GUID);
             preferences.Synchronize();
         }
+        public string ReadAccountAccount()
+        {
+            return preferences.StringForKey(AccountConfig.KEY_ACCOUNT_IDENTITY) ?? "";
+        }
+
+        public string ReadAccountPassword()
+        {
+            return preferences.StringForKey(AccountConfig.KEY_ACCOUNT_PWD) ?? "";
+        }
+
+        public string ReadAccountIdentity()
+        {
+            return preferences.StringForKey(AccountConfig.KEY_ACCOUNT_GUID) ?? "";
+        }
+
         public void ReadAccountOtherInfo(UserInfo userInfo)
         {
             string nickname = preferences.StringForKey(AccountConfig.KEY_ACCOUNT_NICKNAME);
             if (!String.IsNullOrEmpty(nickname))
-                userInfo.nickname = nickname;
+                userInfo.Nickname = nickname;
 
             string sex = preferences.StringForKey(AccountConfig.KEY_ACCOUNT_SEX);
             if (!String.IsNullOrEmpty(sex))
-                userInfo.sex = sex;
+                userInfo.Sex = sex;
 
             string portrait = preferences.StringForKey(AccountConfig.KEY_ACCOUNT_PORTRAIT);
             if (!String.IsNullOrEmpty(portrait))
-                userInfo.portrait = portrait;
+                userInfo.Portrait = portrait;
 
             string guid = preferences.StringForKey(AccountConfig.KEY_ACCOUNT_GUID);
             if (!String.IsNullOrEmpty(guid))

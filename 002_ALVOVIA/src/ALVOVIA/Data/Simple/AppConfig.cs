@@ -10,7 +10,7 @@ namespace ALVOVIA.Data.Simple
     public partial class AppConfig
     {
 
-        public static readonly string KEY_APP_STARTUP_TIMES = null;
+        public static readonly string KEY_APP_STARTUP_TIMES = "appStartupTimes";
 
         public static readonly string KEY_APP_FONT_SIZE = "appFontSize";
 

@@ -4,10 +4,10 @@ using UIKit;
 
 namespace ALVOVIA.Data.Simple
 {
-    public class ArticleCategoryConfig
+    public partial class ArticleCategoryConfig
     {
         //本地缓存栏目列表
-        public static readonly string KEY_ARTICLE_CAT_LIST = null;
+        public static readonly string KEY_ARTICLE_CAT_LIST = "ArticleCatList";
         /// <summary>
         /// if IsCustomCat is true current user have a custom cat list to display
         /// </summary>

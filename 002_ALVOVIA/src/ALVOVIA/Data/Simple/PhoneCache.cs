@@ -15,6 +15,8 @@ namespace ALVOVIA.Data.Simple
 
         public void SetPhoneCache(string phones)
         {
+            preferences.SetString(phones, PhoneCache.KEY_APP_PHONE_CACHE);
+            preferences.Synchronize();
         }
     }
 }
