@@ -34,7 +34,7 @@ namespace UMSocialSdk
 			[Export("setCardAry:", ArgumentSemantic.Retain)]
 			set
 			{
-				Messaging.Send(this, "setCardAry:", value);
+				Messaging.Send(this, "setCardAry:", (object)value);
 			}
 		}
 

@@ -412,7 +412,7 @@ namespace UMSocialSdk
 		/// A retained array of NSObject; each element is expected to be a WXCardItem, but nothing
 		/// here enforces it.
 		/// </summary>
-		public virtual NSObject[] CardAry { [Export("setCardAry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCardAry:", value); } }
+		public virtual NSObject[] CardAry { [Export("setCardAry:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setCardAry:", (object)value); } }
 
 		protected override void Dispose(bool disposing)
 		{

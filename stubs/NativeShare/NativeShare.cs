@@ -59,19 +59,18 @@ namespace NativeShare
 
 		public static void presentSnsController(object controller, string appKey, string shareText, object shareImage, object[] snsNames, object del)
 		{
-			Share(appKey, shareText, shareImage, null, snsNames, del, ViewControllerType.Share);
+			Share(UMSocialData.DefaultData, appKey, shareText, shareImage, null, snsNames, del, ViewControllerType.Share);
 		}
 
 		public static void presentSnsIconSheetView(object controller, string appKey, string shareText, object shareImage, object[] snsNames, object del)
 		{
-			Share(appKey, shareText, shareImage, null, snsNames, del, ViewControllerType.ActionSheet);
+			Share(UMSocialData.DefaultData, appKey, shareText, shareImage, null, snsNames, del, ViewControllerType.ActionSheet);
 		}
 
-		/// <summary>Prints what is shared (title, text, link, image; missing parts from the default data) and to which
+		/// <summary>Prints what is shared (title, text, link, image; missing parts from the social data) and to which
 		/// platforms, then tells the UI delegate the share finished.</summary>
-		internal static Dictionary<string, object> Share(string appKey, string text, object image, NativeObject urlResource, object[] snsNames, object del, ViewControllerType from)
+		internal static Dictionary<string, object> Share(NativeObject data, string appKey, string text, object image, NativeObject urlResource, object[] snsNames, object del, ViewControllerType from)
 		{
-			var data = UMSocialData.DefaultData;
 			if (appKey != null) UMSocialData.AppKey = appKey;
 			text = text ?? data?.Get("shareText") as string;
 			image = image ?? data?.Get("shareImage");
@@ -154,7 +153,7 @@ namespace NativeShare
 		public void postSNSWithTypes(object[] types, string content, object image, object location, NativeObject urlResource, Delegate c) { postSNSWithTypes(types, content, image, location, urlResource, null, c); }
 		public void postSNSWithTypes(object[] types, string content, object image, object location, NativeObject urlResource, object presentedController, Delegate c)
 		{
-			var shared = UMSocialSnsService.Share(null, content, image, urlResource, types, null, ViewControllerType.Share);
+			var shared = UMSocialSnsService.Share(Get("socialData") as NativeObject ?? UMSocialData.DefaultData, null, content, image, urlResource, types, null, ViewControllerType.Share);
 			St().Shares++;
 			Answer(c, (types?.Length ?? 0) == 1 ? ResponseType.ShareToSNS : ResponseType.ShareToMutilSNS, ResponseCode.Success, shared.SelectMany(p => new[] { p.Key, p.Value }).ToArray());
 		}

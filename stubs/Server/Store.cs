@@ -65,6 +65,7 @@ namespace Server
                 ["all_article_cat"] = (r, b) => Ok(new JArray(cats.Select(CatJson))), ["my_article_cat"] = MyCats,
                 ["article_cat_mod"] = CatMod, ["article_list"] = ArticleList, ["adv_list"] = AdList,
                 ["article_album_list"] = AlbumList, ["format_article_info"] = ArticleInfo,
+                ["ArticleAchievementMsg"] = ArticleReward, ["Report"] = Report,
             };
         }
 
@@ -416,8 +417,22 @@ namespace Server
             {
                 ["id"] = a["id"], ["title"] = a["title"], ["content"] = a["content"], ["source"] = a["source"], ["add_time"] = a["add_time"],
                 ["url"] = b + "/article/" + a["id"] + ".htm", ["img_url"] = img, ["shareLink"] = "/article/" + a["id"] + ".htm",
-                ["indexPic"] = img, ["focus_pics"] = new JArray(AlbumOf((string)a["id"], b).Select(p => new JObject { ["image"] = p["img_url"] })),
+                ["indexPic"] = img, ["focus_pics"] = new JArray(AlbumOf((string)a["id"], b).Select(p => new JObject { ["image"] = p["img_url"], ["alt"] = p["remark"] })),
             });
+        }
+
+        /// <summary>Album read reward: credits the NEWS_VIEW rule to the account (when one is named) and answers its points.</summary>
+        Reply ArticleReward(JObject r, string b)
+        {
+            if (FindArticle(S(r, "ArticleId", "article_id")) == null) return Fail("文章不存在");
+            var a = FindUser(r);
+            if (a != null) ScoreEvent(new JObject { ["user_id"] = a.UserId, ["type"] = "NEWS_VIEW" }, b);
+            return Ok(new JObject { ["remain_score"] = a?.Score ?? 0, ["remain_minute"] = a?.Minutes ?? 0 });
+        }
+
+        Reply Report(JObject r, string b)
+        {
+            return FindArticle(S(r, "ArticleId", "article_id")) == null ? Fail("文章不存在") : Ok();
         }
 
         // ---- GET pages ----

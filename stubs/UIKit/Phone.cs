@@ -105,7 +105,7 @@ namespace UIKit
 			var words = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			switch (cmd)
 			{
-				case "open": Open(rest); break;
+				case "open": Open(words); break;
 				case "type":
 				{
 					var i = rest.IndexOf(' ');
@@ -185,11 +185,25 @@ namespace UIKit
 			}
 		}
 
-		static void Open(string name)
+		// open <Controller> [field=value ...] [field=value ...]: the public fields or properties named are set before the push.
+		static void Open(string[] words)
 		{
+			var name = words.Length == 0 ? "" : words[0];
 			var type = ObjC.FindType(name, typeof(UIViewController));
 			if (type == null) { Say("no controller " + name); return; }
 			var vc = (UIViewController)ObjC.Create(type);
+			foreach (var pair in words.Skip(1))
+			{
+				var i = pair.IndexOf('=');
+				var key = i < 0 ? pair : pair.Substring(0, i);
+				var value = i < 0 ? "" : pair.Substring(i + 1);
+				var field = type.GetField(key);
+				var prop = type.GetProperty(key);
+				var kind = field?.FieldType ?? prop?.PropertyType;
+				if (kind == null) { Say("no field " + key + " on " + name); continue; }
+				var v = Convert.ChangeType(value, kind, CultureInfo.InvariantCulture);
+				if (field != null) field.SetValue(vc, v); else prop.SetValue(vc, v);
+			}
 			var w = Window;
 			var nav = Top?.NavigationController ?? w?.RootViewController as UINavigationController;
 			if (nav != null) { nav.PushViewController(vc, true); return; }
@@ -319,7 +333,17 @@ namespace UIKit
 						PhoneLog.Print("    [" + i + "] " + string.Join(" | ", Tree(cells[i]).Select(TextOf).Where(s => !string.IsNullOrEmpty(s))));
 				}
 			}
+			// Labels and buttons that are no outlets (a category bar's items, say), as a person reads them.
+			var outlets = new HashSet<UIView>(NibLoader.Outlets(top.GetType()).Select(o => o.Get(top) as UIView).Where(v => v != null));
+			var others = Tree(top.View).Where(v => (v is UILabel || v is UIButton) && !outlets.Contains(v) && Shown(v)
+				&& !Ancestors(v).Any(a => a is UITableView) && !string.IsNullOrEmpty(TextOf(v))).Select(TextOf).ToList();
+			if (others.Count > 0) PhoneLog.Print("  views: " + string.Join(" | ", others));
 			PhoneLog.Print("stack: " + string.Join(" > ", Chain().Select(c => c.GetType().Name)));
+		}
+
+		static IEnumerable<UIView> Ancestors(UIView v)
+		{
+			for (var p = v.Superview; p != null; p = p.Superview) yield return p;
 		}
 	}
 }

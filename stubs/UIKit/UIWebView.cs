@@ -64,10 +64,12 @@ namespace UIKit
 			MainLoop.Post(Finished);
 		}
 
-		/// <summary>No script engine: answers document.title and location.href from the page, else "".</summary>
+		/// <summary>No script engine: answers document.title and location.href from the page, reloads on
+		/// "window.location.href = window.location.href", else "".</summary>
 		public virtual string EvaluateJavascript(string script)
 		{
 			if (script == null) return "";
+			if (Regex.IsMatch(script, @"^\s*window\.location\.href\s*=\s*window\.location\.href\s*;?\s*$")) { Reload(); return ""; }
 			if (script.Contains("document.title"))
 			{
 				var m = Regex.Match(Html ?? "", "<title[^>]*>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);

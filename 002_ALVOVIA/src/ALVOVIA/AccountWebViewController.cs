@@ -2,6 +2,7 @@ using System;
 using Foundation;
 using UIKit;
 using CoreGraphics;
+using cdeutsch;
 
 namespace ALVOVIA
 {
@@ -53,6 +54,7 @@ namespace ALVOVIA
             webView.LoadStarted += new EventHandler(webViewLoadStarted);
             webView.LoadFinished += new EventHandler(webViewLoadFinished);
             webView.LoadError += new EventHandler(webViewLoadError);
+            webView.EnableJsBridge();
 
             webView.LoadRequest(this.urlRequest);
 

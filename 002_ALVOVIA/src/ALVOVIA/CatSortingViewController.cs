@@ -464,7 +464,7 @@ namespace ALVOVIA
                 var unSeLabelCount = CatSortingViewController.MinSelectedCatCount;
                 var dest = owner.SelectedLabelAt(label);
 
-                if (unSeLabelCount > 0 && label.Frame.Y >= owner.vwSelected.Frame.Y)
+                if (unSeLabelCount > 0 && owner.View.ConvertRectFromView(label.Frame, label.Superview).Y >= owner.vwSelected.Frame.Y)
                 {
 
                     var seLableCount = owner.selLabels.Count;

@@ -221,6 +221,7 @@ namespace ALVOVIA
                     if (resp.Result.result == (int)ResultType.OK)
                     {
                         this.verify_code = resp.Result.verify_code;
+                        CommonControl.ShowBtnStatus(this.btnReGetVerifyCode);
                     }
                     else
                     {

@@ -85,6 +85,7 @@ namespace ALVOVIA
             if (resp.StatusCode == System.Net.HttpStatusCode.OK && resp.Data.verify_code != null)
             {
                 verify_code = resp.Data.verify_code;
+                CommonControl.ShowBtnStatus(btnReGetVerifyCode);
             }
             else
             {

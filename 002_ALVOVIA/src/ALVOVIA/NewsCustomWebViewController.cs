@@ -583,7 +583,7 @@ using MBProgressHUD;
 			string imgUrl = (string)arg.args;
 			if (imgUrl.ToLower().StartsWith("http")) 
 			{
-				PicDownload(int.Parse(imgUrl));	
+				PicDownload(article.focus_pics.FindIndex(p => p.image == imgUrl));	
 			}
 			else
 			{

@@ -160,6 +160,7 @@ namespace ALVOVIA
         /// </summary>
         public void ShareTouch(UITapGestureRecognizer tgr)
         {
+            this.article = this.article ?? JsonConvert.DeserializeObject<article_list_resp>(strArticle);
             if (this.article == null)
                 return;
             Tools.baoliao = false;

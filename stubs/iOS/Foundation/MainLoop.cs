@@ -3,6 +3,7 @@
 // waiting, so a 60-second countdown passes in moments when the phone is told to wait.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Threading;
 
 namespace Foundation
@@ -19,6 +20,31 @@ namespace Foundation
 		static Thread thread;
 
 		public static readonly SynchronizationContext Context = new LoopContext();
+
+		// HTTP requests under way anywhere in the process: the clock does not jump while one runs.
+		static int requests;
+
+		static MainLoop()
+		{
+			DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
+			{
+				if (listener.Name == "HttpHandlerDiagnosticListener")
+					listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
+					{
+						if (e.Key.EndsWith("HttpRequestOut.Start")) Interlocked.Increment(ref requests);
+						else if (e.Key.EndsWith("HttpRequestOut.Stop")) Interlocked.Decrement(ref requests);
+					}));
+			}));
+		}
+
+		class Observer<T> : IObserver<T>
+		{
+			readonly Action<T> next;
+			public Observer(Action<T> next) { this.next = next; }
+			public void OnNext(T value) { next(value); }
+			public void OnError(Exception error) { }
+			public void OnCompleted() { }
+		}
 
 		/// <summary>The clock the timers run on.</summary>
 		public static DateTime Now { get { return DateTime.Now + offset; } }
@@ -80,9 +106,9 @@ namespace Foundation
 				if (due != null) { due.Fire(); idleSince = DateTime.Now; continue; }
 				if (Now >= end) break;
 				if (posted.WaitOne(10)) continue;
-				// Nothing came for a while: let the clock jump to the next timer due before the end;
-				// without one, real time runs on (awaited delays and network answers need it).
-				if ((DateTime.Now - idleSince).TotalMilliseconds < 50) continue;
+				// Nothing came for a while and no request is under way: let the clock jump to the next
+				// timer due before the end; without one, real time runs on (awaited delays need it).
+				if ((DateTime.Now - idleSince).TotalMilliseconds < 50 || Volatile.Read(ref requests) > 0) continue;
 				DateTime next = end;
 				lock (gate) foreach (var t in timers) if (t.Due < next) next = t.Due;
 				if (next < end && next > Now) offset += next - Now;

@@ -38,12 +38,15 @@ namespace ALVOVIA.BLL
 
         /// <summary>
         /// Each call replaces any earlier instance. It also constructs a WiFiContext without
-        /// keeping a reference to it.
+        /// keeping a reference to it, and registers the context's bus handlers.
         /// </summary>
         public static void Init()
         {
             instance = new AppNetworkContext();
             new WiFiContext();
+            DSoft.Messaging.MessageBus.Default.Register<CaptivePortalCheckResultEvent>(instance.CaptivePortalCheckResultEventHandler);
+            DSoft.Messaging.MessageBus.Default.Register<AuthResultEvent>(instance.AuthResultEventHandler);
+            DSoft.Messaging.MessageBus.Default.Register<LocationChangeEvent>(instance.LocationChangeEventHandler);
         }
 
         public InternetStateEnum InternetState { get { return internetState; } set { internetState = value; } }

@@ -173,7 +173,7 @@ namespace ALVOVIA.BLL
                                  select c;
 
             delCats = (from c in this.newsMap
-                       where !intersectCatId.Contains(c.cat_id)
+                       where c.cat_title != msg_mainview_cat_title_key && !intersectCatId.Contains(c.cat_id)
                        select this.AllCatList.Where(x => x.cat_id == c.cat_id).SingleOrDefault()).ToList();
 
             newCats = (from c in newCatId

@@ -1,3 +1,4 @@
+using System.Linq;
 using Foundation;
 using UIKit;
 using ALVOVIA.Model;
@@ -80,11 +81,14 @@ namespace ALVOVIA
         public string detailArticelId;
     }
 
-    /// <summary>The full-screen share page: one text and image per platform.</summary>
+    /// <summary>The full-screen share page: one text and image per platform. On screen it shares each text to its
+    /// platforms through the share SDK and closes once the share went out.</summary>
     [Register("UMShareViewController")]
     public class UMShareViewController : BaseViewController
     {
         readonly System.Collections.Generic.Dictionary<UMeng.UMSharePlatform, string> texts = new System.Collections.Generic.Dictionary<UMeng.UMSharePlatform, string>();
+        readonly System.Collections.Generic.Dictionary<UMeng.UMSharePlatform, UIImage> images = new System.Collections.Generic.Dictionary<UMeng.UMSharePlatform, UIImage>();
+        readonly Closer closer = new Closer();
 
         public static UMShareViewController DefaultControllerForFullView()
         {
@@ -94,6 +98,28 @@ namespace ALVOVIA
         public void SetShareContent(string text, UMeng.UMSharePlatform platform, UIImage image)
         {
             texts[platform] = text;
+            images[platform] = image;
+        }
+
+        public override void ViewDidAppear(bool animated)
+        {
+            base.ViewDidAppear(animated);
+            closer.Page = this;
+            foreach (var g in texts.GroupBy(p => p.Value))
+            {
+                var names = g.Select(p => (NSObject)new NSString(UMeng.UMSharePlatformNames.SnsName(p.Key))).ToArray();
+                UMSocialSdk.UMSocialSnsService.PresentSnsController(this, ApiGlobal.UMengAppKey, g.Key, images[g.First().Key], names, closer);
+            }
+        }
+
+        class Closer : UMSocialSdk.UMSocialUIDelegate
+        {
+            public UIViewController Page;
+
+            public override void DidFinishGetUMSocialDataInViewController(UMSocialSdk.UMSocialResponseEntity response)
+            {
+                Page.DismissViewController(true, null);
+            }
         }
     }
 }
