@@ -132,7 +132,10 @@ namespace Server
             return string.IsNullOrEmpty(a.PortraitUrl) ? b + "/images/portrait_default.png" : a.PortraitUrl;
         }
 
-        string UserCats(Account a) => catLists.TryGetValue("u:" + a.UserId, out var l) ? l : string.Join(",", cats.Select(c => (string)c["cat_id"]));
+        string UserCats(Account a) => catLists.TryGetValue("u:" + a.UserId, out var l) ? l : string.Join(",", DefaultCats());
+
+        // A user's list before any choice: the categories the seed does not mark "more" (offered, not shown).
+        IEnumerable<string> DefaultCats() => cats.Where(c => c["more"] == null).Select(c => (string)c["cat_id"]);
 
         JObject AccountJson(Account a, string b)
         {
@@ -339,7 +342,7 @@ namespace Server
 
         Reply MyCats(JObject r, string b)
         {
-            var ids = catLists.TryGetValue(CatKey(r), out var l) ? l.Split(',') : cats.Select(c => (string)c["cat_id"]).ToArray();
+            var ids = catLists.TryGetValue(CatKey(r), out var l) ? l.Split(',') : DefaultCats().ToArray();
             return Ok(new JArray(ids.Select(id => cats.First(c => (string)c["cat_id"] == id)).Select(CatJson)));
         }
 

@@ -183,13 +183,13 @@ namespace ALVOVIA.Tests
 		{
 			Start();
 			Do("tap 栏目管理", "tap 图片 2", "drag 头条 75 0");
-			Assert.Equal("科技,头条,体育,娱乐|图片", Sorted());
+			Assert.Equal("科技,头条,体育,娱乐|财经,旅游,图片", Sorted());
 			Assert.Contains("[toast] 保存成功!", Do("bar"));
 			Do("back", "wait 500");
 			Assert.Equal("栏目管理,科技,头条,体育,娱乐|2,1,3,4", J(Labels(v => true), MyCats()));
 			Start(restart: true);
 			Do("tap 栏目管理");
-			Assert.Equal("科技,头条,体育,娱乐|图片", Sorted());
+			Assert.Equal("科技,头条,体育,娱乐|财经,旅游,图片", Sorted());
 		}
 
 		[Fact]
@@ -201,9 +201,11 @@ namespace ALVOVIA.Tests
 			Assert.Contains("[toast] 至少选择4项哦~", Do("drag 娱乐 0 300"));
 			Assert.Contains("[toast] 至少选择4项哦~", Do("tap 娱乐 2"));
 			Do("drag 头条 0 5");
-			Assert.Equal("头条,科技,体育,娱乐|图片", Sorted());
-			Do("drag 图片 0 -250");
-			Assert.Equal("头条,科技,体育,娱乐,图片|", Sorted());
+			Assert.Equal("头条,科技,体育,娱乐|财经,旅游,图片", Sorted());
+			Do("drag 图片 0 -250", "drag 财经 0 -250");
+			Assert.Equal("头条,科技,体育,娱乐,图片,财经|旅游", Sorted());
+			Assert.Contains("[toast] 最多选择6项哦~", Do("drag 旅游 0 -250"));
+			Assert.Equal("头条,科技,体育,娱乐,图片,财经|旅游", Sorted());
 		}
 
 		[Fact]
