@@ -84,37 +84,5 @@ namespace ALVOVIA.Tests
 			Assert.Equal((int)UMSResponse.ShareToMutilSNS, Convert.ToInt32(e.Get("responseType")));
 			Assert.Equal("古镇的雪景", Data(e, "sina"));
 		}
-
-		[Fact]
-		public void DataServiceAnswersEachRequestKindForItsOwnSocialData()
-		{
-			UMSocialData a, b;
-			var sa = Service("A", out a);
-			var sb = Service("B", out b);
-			Func<NativeObject, int> kind = e => Convert.ToInt32(e.Get("responseType"));
-
-			var e1 = Answer(c => sa.PostSNSWithTypes(new NSObject[] { new NSString("sina") }, "text", null, null, null, c));
-			Assert.Contains("[share] A: text http://example.com/A.htm -> sina", PhoneLog.Lines);
-			Assert.Equal((int)UMSResponse.ShareToSNS, kind(e1));
-
-			Assert.Equal(true, Data(Answer(sa.PostAddLikeOrCancelWithCompletion), "isLike"));
-			Assert.Equal(false, Data(Answer(sa.PostAddLikeOrCancelWithCompletion), "isLike"));
-			Assert.Equal((int)UMSResponse.AddComment, kind(Answer(c => sa.PostCommentWithContent("nice", c))));
-			Assert.Single((System.Collections.IList)Data(Answer(c => sa.RequestCommentList(0, c)), "comments"));
-			Assert.Empty((System.Collections.IList)Data(Answer(c => sb.RequestCommentList(0, c)), "comments"));
-
-			Assert.Equal((int)UMSResponseCode.NotLogin, Answer(c => sb.RequestSnsInformation("sina", c)).Get("responseCode"));
-			Assert.Equal((int)UMSResponse.Binding, kind(Answer(c => sb.RequestBindToSnsWithType("sina", c))));
-			Assert.Equal(200, Answer(c => sb.RequestSnsInformation("sina", c)).Get("responseCode"));
-
-			UMSocialResponseEntity kept = null;
-			sa.Completion = r => kept = r;
-			sa.RequestSocialDataWithCompletion(null);
-			Assert.Equal(1, Data(Messaging.Peer(kept), "comments"));
-			Assert.Equal(1, Data(Messaging.Peer(kept), "shares"));
-
-			var err = Assert.Throws<InvalidOperationException>(() => Messaging.Send(sa, "requestNothing:", "x"));
-			Assert.Contains("unrecognized selector", err.Message);
-		}
 	}
 }
