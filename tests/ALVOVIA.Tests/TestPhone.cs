@@ -34,6 +34,8 @@ namespace ALVOVIA.Tests
 		/// </summary>
 		public static void Start(bool clearSaved = true, bool freshServer = true)
 		{
+			// Work the last start left under way ends here, not in the next test's output.
+			MainLoop.Run(300);
 			if (freshServer)
 			{
 				StopServer();

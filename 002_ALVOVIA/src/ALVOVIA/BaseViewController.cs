@@ -1,7 +1,6 @@
 using Foundation;
 using System;
 using System.Threading.Tasks;
-using Newtonsoft.Json.Linq;
 using UIKit;
 using ALVOVIA.Model;
 using ALVOVIA.WebApi;
@@ -49,9 +48,9 @@ namespace ALVOVIA
         protected async Task<ReqResult<object>> GetAccountScore()
         {
             var account = App.Instance.game_account;
-            var answer = await HttpClientHelper.PostAsync<JObject>("score_info",
+            var answer = await HttpClientHelper.PostAsync<score_info_resp>("score_info",
                 new score_info_req { account = account == null ? null : account.mobile });
-            return ReqResult<object>.From(answer, answer.data == null ? null : (string)answer.data["remain_score"]);
+            return ReqResult<object>.From(answer, answer.data == null ? null : answer.data.remain_score.ToString());
         }
     }
 }
