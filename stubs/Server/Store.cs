@@ -166,6 +166,7 @@ namespace Server
             if (m == null) return Fail("手机号为空");
             var code = RandomNumberGenerator.GetInt32(100000, 1000000).ToString();
             codes[m] = code;
+            Console.WriteLine($"[sms] {m} {code}");
             return Ok(new JObject { ["verify_code"] = code });
         }
 

@@ -66,6 +66,10 @@ namespace ALVOVIA
     [Register("ScoreHistoryIndexController")]
     public class ScoreHistoryIndexController : BaseViewController { }
 
+    /// <summary>The app's guide.</summary>
+    [Register("GuidViewController")]
+    public class GuidViewController : BaseViewController { }
+
     /// <summary>Leaving a message on an article.</summary>
     [Register("NewsLeaveMessageController")]
     public class NewsLeaveMessageController : BaseViewController
