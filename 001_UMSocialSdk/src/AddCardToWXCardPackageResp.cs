@@ -23,7 +23,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal AddCardToWXCardPackageResp (IntPtr handle)
+		protected internal AddCardToWXCardPackageResp (IntPtr handle) : base (handle)
 		{
 		}
 

@@ -73,10 +73,10 @@ namespace UMSocialSdk
 		public virtual UMSocialYXTimelineData YxtimelineData { [Export("setYxtimelineData:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setYxtimelineData:", value); } }
 
 		/// <summary>
-		/// Dispose is overridden with an empty body, so disposing releases nothing beyond what the
-		/// base object does.
+		/// Dispose hands on to the base object, which releases the native object.
 		/// </summary>
 		protected override void Dispose(bool disposing) {
+			base.Dispose(disposing);
 		}
 
 	}
@@ -122,6 +122,7 @@ namespace UMSocialSdk
 		public virtual UMSocialUrlResource UrlResource { [Export("setUrlResource:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setUrlResource:", value); } }
 
 		protected override void Dispose(bool disposing) {
+			base.Dispose(disposing);
 		}
 	}
 
@@ -144,6 +145,7 @@ namespace UMSocialSdk
 		public virtual UMSViewControllerType ViewControllerType { [Export("setViewControllerType:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setViewControllerType:", value); } }
 
 		protected override void Dispose(bool disposing) {
+			base.Dispose(disposing);
 		}
 
 	}
@@ -277,6 +279,7 @@ namespace UMSocialSdk
 		}
 
 		protected override void Dispose(bool disposing) {
+			base.Dispose(disposing);
 		}
 
 	}
@@ -354,6 +357,7 @@ namespace UMSocialSdk
 		public virtual NSObject WeakSocialUIDelegate { [Export("setSocialUIDelegate:", ArgumentSemantic.Assign)] set { Messaging.Send(this, "setSocialUIDelegate:", value); } }
 
 		protected override void Dispose(bool disposing) {
+			base.Dispose(disposing);
 		}
 
 	}

@@ -10,6 +10,12 @@ namespace UMSocialSdk
 	/// </summary>
 	[Register("BaseReq", true)]
 	public class BaseReq : NSObject {
+		public BaseReq() {
+		}
+
+		protected internal BaseReq(IntPtr handle) : base(handle) {
+		}
+
 		public virtual string OpenID { [Export("setOpenID:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setOpenID:", value); } }
 
 		public virtual int Type { [Export("setType:")] set { Messaging.Send(this, "setType:", value); } }
@@ -22,6 +28,12 @@ namespace UMSocialSdk
 	/// </summary>
 	[Register("BaseResp", true)]
 	public class BaseResp : NSObject {
+		public BaseResp() {
+		}
+
+		protected internal BaseResp(IntPtr handle) : base(handle) {
+		}
+
 		public virtual int ErrCode { [Export("setErrCode:")] set { Messaging.Send(this, "setErrCode:", value); } }
 
 		public virtual string ErrStr { [Export("setErrStr:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setErrStr:", value); } }
@@ -49,7 +61,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal PayReq(IntPtr handle)
+		protected internal PayReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -82,7 +94,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal PayResp(IntPtr handle)
+		protected internal PayResp(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -105,7 +117,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal SendAuthReq(IntPtr handle)
+		protected internal SendAuthReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -129,7 +141,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal SendAuthResp(IntPtr handle)
+		protected internal SendAuthResp(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -158,7 +170,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal SendMessageToWXReq(IntPtr handle)
+		protected internal SendMessageToWXReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -176,10 +188,11 @@ namespace UMSocialSdk
 		public virtual string Text { [Export("setText:", ArgumentSemantic.Retain)] set { Messaging.Send(this, "setText:", value); } }
 
 		/// <summary>
-		/// Empty Dispose override, as on the other classes that hold retained objects.
+		/// Dispose hands on to the base, which releases the native object and what it retains.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			base.Dispose(disposing);
 		}
 
 	}
@@ -195,7 +208,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal SendMessageToWXResp(IntPtr handle)
+		protected internal SendMessageToWXResp(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -216,7 +229,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal GetMessageFromWXReq(IntPtr handle)
+		protected internal GetMessageFromWXReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -237,7 +250,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal GetMessageFromWXResp(IntPtr handle)
+		protected internal GetMessageFromWXResp(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -252,6 +265,7 @@ namespace UMSocialSdk
 
 		protected override void Dispose(bool disposing)
 		{
+			base.Dispose(disposing);
 		}
 
 	}
@@ -267,7 +281,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal ShowMessageFromWXReq(IntPtr handle)
+		protected internal ShowMessageFromWXReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -279,6 +293,7 @@ namespace UMSocialSdk
 
 		protected override void Dispose(bool disposing)
 		{
+			base.Dispose(disposing);
 		}
 
 	}
@@ -297,7 +312,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal ShowMessageFromWXResp(IntPtr handle)
+		protected internal ShowMessageFromWXResp(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -314,7 +329,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal LaunchFromWXReq(IntPtr handle)
+		protected internal LaunchFromWXReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -326,6 +341,7 @@ namespace UMSocialSdk
 
 		protected override void Dispose(bool disposing)
 		{
+			base.Dispose(disposing);
 		}
 
 	}
@@ -341,7 +357,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal JumpToBizProfileReq(IntPtr handle)
+		protected internal JumpToBizProfileReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -364,7 +380,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal JumpToBizWebviewReq(IntPtr handle)
+		protected internal JumpToBizWebviewReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -404,7 +420,7 @@ namespace UMSocialSdk
 		{
 		}
 
-		protected internal AddCardToWXCardPackageReq(IntPtr handle)
+		protected internal AddCardToWXCardPackageReq(IntPtr handle) : base(handle)
 		{
 		}
 
@@ -416,6 +432,7 @@ namespace UMSocialSdk
 
 		protected override void Dispose(bool disposing)
 		{
+			base.Dispose(disposing);
 		}
 	}
 }

@@ -83,6 +83,9 @@ namespace ALVOVIA.Tests
 			Assert.Equal(200, e.Get("responseCode"));
 			Assert.Equal((int)UMSResponse.ShareToMutilSNS, Convert.ToInt32(e.Get("responseType")));
 			Assert.Equal("古镇的雪景", Data(e, "sina"));
+			var native = Messaging.Peer(data);
+			data.Dispose();
+			Assert.Null(native.Managed);
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace Foundation
 		public bool Equals(NSObject other) { return ReferenceEquals(this, other); }
 		public virtual bool IsEqual(NSObject anObject) { return Equals((object)anObject); }
 		public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
-		protected virtual void Dispose(bool disposing) { }
+		protected virtual void Dispose(bool disposing) { ObjCRuntime.Messaging.Release(this); }
 	}
 
 	public class NSString : NSObject

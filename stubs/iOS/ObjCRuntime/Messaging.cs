@@ -106,6 +106,13 @@ namespace ObjCRuntime
 			return obj;
 		}
 
+		/// <summary>Releases the native object behind a disposed managed wrapper.</summary>
+		public static void Release(NSObject obj)
+		{
+			NativeObject n;
+			lock (gate) if (peers.Remove(obj.Handle, out n)) n.Managed = null;
+		}
+
 		static void Bind(NSObject obj, NativeObject native)
 		{
 			native.Managed = obj;
