@@ -167,7 +167,7 @@ namespace Server
             var code = RandomNumberGenerator.GetInt32(100000, 1000000).ToString();
             codes[m] = code;
             Console.WriteLine($"[sms] {m} {code}");
-            return Ok(new JObject { ["verify_code"] = code });
+            return Ok();
         }
 
         Reply AccountExist(JObject r, string b)
@@ -184,7 +184,7 @@ namespace Server
             if (m == null || p == null) return Fail("手机号或密码为空");
             if (ByMobile(m) != null) return Fail("手机号已经注册");
             var code = S(r, "verify_code");
-            if (code != null && (!codes.TryGetValue(m, out var sent) || sent != code)) return Fail("验证码错误");
+            if (code == null || !codes.TryGetValue(m, out var sent) || sent != code) return Fail("验证码错误");
             var a = new Account
             {
                 UserId = (nextUserId++).ToString(), Mobile = m, Password = p, Guid = NewHex(),
@@ -236,7 +236,7 @@ namespace Server
             var code = S(r, "verify_code");
             bool tokenOk = t != null && tokens.TryGetValue(t, out var owner) && owner == a;
             bool codeOk = code != null && codes.TryGetValue(a.Mobile, out var sent) && sent == code;
-            if (!tokenOk && !codeOk) return Fail("验证码错误或登录已失效");
+            if (!tokenOk || !codeOk) return Fail("验证码错误或登录已失效");
             var p = S(r, "new_password", "password");
             if (p == null) return Fail("密码为空");
             a.Password = p;

@@ -1,6 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
+using System.Text.RegularExpressions;
 using Foundation;
 using UIKit;
 using Xunit;
@@ -29,17 +31,22 @@ namespace ALVOVIA.Tests
 			}
 		}
 
-		static string Code(UIViewController screen)
+		// Runs the commands and returns the verify code the server sent meanwhile, read from its [sms] line.
+		static string Sms(params string[] commands)
 		{
-			return (string)screen.GetType().GetField("verify_code", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+			var was = Console.Out;
+			var printed = new StringWriter();
+			Console.SetOut(printed);
+			try { TestPhone.Do(commands); } finally { Console.SetOut(was); }
+			return Regex.Match(printed.ToString(), @"\[sms\] \d+ (\d+)").Groups[1].Value;
 		}
 
 		[Fact]
 		public void RegisterCreatesTheAccountLogsInAndShowsIt()
 		{
 			TestPhone.Start();
-			var shown = TestPhone.Do("open RegisterViewController", "type tfdMobile 13900000001", "tap btnGetVerifyCode", "wait 500",
-				"tap btnNext", "wait 500", "type tfdPassword 654321", "type tfdGuid bob", "tap btnRegisterNow", "wait 1500");
+			var code = Sms("open RegisterViewController", "type tfdMobile 13900000001", "tap btnGetVerifyCode", "wait 500");
+			var shown = TestPhone.Do("type tfdVerifyCode " + code, "tap btnNext", "wait 500", "type tfdPassword 654321", "type tfdGuid bob", "tap btnRegisterNow", "wait 1500");
 			Assert.Contains("[push] AccountInfoViewController", shown);
 			var screen = TestPhone.Screen();
 			Assert.Contains("lNickNameValue \"bob\"", screen);
@@ -60,6 +67,7 @@ namespace ALVOVIA.Tests
 			Assert.Contains("[toast] 游戏密码须为数字不超过10位", TestPhone.Do("type tfdPassword abc", "tap btnRegisterNow"));
 			Assert.Contains("[toast] 攻略名称为空", TestPhone.Do("type tfdPassword 123", "tap btnRegisterNow"));
 			Assert.Contains("[toast] 攻略名称长度不超过15个字符", TestPhone.Do("type tfdGuid 1234567890123456", "tap btnRegisterNow", "wait 300"));
+			Assert.Contains("[toast] 失败:验证码错误", TestPhone.Do("type tfdGuid bob", "tap btnRegisterNow", "wait 800"));
 			Assert.False(ServerLogin("13900000003", "123"));
 		}
 
@@ -102,11 +110,12 @@ namespace ALVOVIA.Tests
 		public void ForgetPasswordChecksTheCodeSavesTheNewPasswordAndCountsDown()
 		{
 			TestPhone.Start();
-			TestPhone.Do("open ForgetPasswordViewController", "type tfdMobile 13800000000", "tap btnNext1", "wait 1500");
+			var code = Sms("open ForgetPasswordViewController", "type tfdMobile 13800000000", "tap btnNext1", "wait 1500");
 			Assert.Contains("btnReGetVerifyCode \"重新获取(60)秒\"", TestPhone.Screen());
 			Assert.False(((UIButton)Phone.Top.View.Subviews.First(v => v is UIButton b && b.CurrentTitle != null && b.CurrentTitle.StartsWith("重新获取"))).Enabled);
-			Assert.Contains("[toast] 验证码不正确。", TestPhone.Do("type tfdVerifyCode 000000", "tap btnSaveNewPassword"));
-			Assert.Contains("[toast] 默认密码长度应为6-16个字符。", TestPhone.Do("type tfdVerifyCode " + Code(Phone.Top), "type tfdPassword 12345", "tap btnSaveNewPassword"));
+			Assert.Contains("[toast] 验证码错误", TestPhone.Do("type tfdVerifyCode 000000", "type tfdPassword newpass1", "tap btnSaveNewPassword", "wait 800"));
+			Assert.False(ServerLogin("13800000000", "newpass1"));
+			Assert.Contains("[toast] 默认密码长度应为6-16个字符。", TestPhone.Do("type tfdVerifyCode " + code, "type tfdPassword 12345", "tap btnSaveNewPassword"));
 			Assert.Contains("[pop] ForgetPasswordViewController", TestPhone.Do("type tfdPassword newpass1", "tap btnSaveNewPassword", "wait 800"));
 			Assert.True(ServerLogin("13800000000", "newpass1"));
 			Assert.False(getLoginInfo.IsLogin);
@@ -120,9 +129,10 @@ namespace ALVOVIA.Tests
 		{
 			TestPhone.Start();
 			TestPhone.Login();
-			TestPhone.Do("open EditPasswordViewController", "tap btnReGetVerifyCode", "wait 500");
+			var code = Sms("open EditPasswordViewController", "tap btnReGetVerifyCode", "wait 500");
 			Assert.Contains("[toast] 游戏密码须为数字不超过10位", TestPhone.Do("type tfdPassword 12345678901", "tap btnSaveNewPassword"));
-			Assert.Contains("[alert] 提醒 | 您修改密码成功，重新登录？ | 确定, 取消", TestPhone.Do("type tfdPassword 777777", "tap btnSaveNewPassword", "wait 800"));
+			Assert.Contains("[toast] ResultCode:0 Desc=验证码错误或登录已失效", TestPhone.Do("type tfdPassword 777777", "tap btnSaveNewPassword", "wait 800"));
+			Assert.Contains("[alert] 提醒 | 您修改密码成功，重新登录？ | 确定, 取消", TestPhone.Do("type tfdVerifyCode " + code, "tap btnSaveNewPassword", "wait 800"));
 			Assert.Contains("[pop] EditPasswordViewController", TestPhone.Do("alert 0"));
 			Assert.True(ServerLogin("13800000000", "777777"));
 			Assert.False(ServerLogin("13800000000", "123456"));
@@ -161,6 +171,9 @@ namespace ALVOVIA.Tests
 			var url = App.Instance.game_account.account_portrait;
 			Assert.EndsWith("/portrait/1001.jpg", url);
 			Assert.Equal(UIImage.FromBundle("shoucang_on").AsJPEG().ToArray(), new HttpClient().GetByteArrayAsync(url).Result);
+			TestPhone.StopServer();
+			TestPhone.Do("tap btnUploadHeadPortrait", "pick shoucang_on", "wait 800");
+			Assert.Equal(url, App.Instance.game_account.account_portrait);
 
 			Assert.Contains("[alert] 提示 | 确认本机帐号退出返回初始账号页? | 确认注销, 继续使用", TestPhone.Do("tap btnLogOut"));
 			TestPhone.Do("alert 1");

@@ -165,7 +165,7 @@ namespace ALVOVIA
 			}
 
 			#region "保存到内存和文件"
-            if (App.Instance.game_account != null) {
+            if (App.Instance.game_account != null && twitterString != "defaultHeadPortrait") {
                 App.Instance.game_account.account_portrait = twitterString;
                 AppSettings.SaveAccountInfo();
             }

@@ -217,9 +217,9 @@ namespace ALVOVIA
                 var resp = await TNetWork.UserSendVerifyCodeMobile(this.msend_verify_code_req);
                 if (resp.StatusCode == (int)System.Net.HttpStatusCode.OK)
                 {
-                    Tost.MakeText("发送成功", Tost.LENGTH_LONG).Show();
                     if (resp.Result.result == (int)ResultType.OK)
                     {
+                        Tost.MakeText("发送成功", Tost.LENGTH_LONG).Show();
                         this.verify_code = resp.Result.verify_code;
                         CommonControl.ShowBtnStatus(this.btnReGetVerifyCode);
                     }
@@ -278,7 +278,7 @@ namespace ALVOVIA
 			
 			req.mobile = App.Instance.game_account.mobile;
 			req.new_password = Password;
-			req.verify_code = this.verify_code;
+			req.verify_code = this.tfdVerifyCode.Text.Trim();
 
 			req.time_stamp = TypeHepler.getTime();
 			

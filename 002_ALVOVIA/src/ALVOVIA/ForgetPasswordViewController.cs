@@ -82,7 +82,7 @@ namespace ALVOVIA
         async void btnReGetVerifyCodeTouch(object sender, EventArgs args)
         {
             var resp = await WebCommon.SendVerifyCodeAsync(msend_verify_code_req);
-            if (resp.StatusCode == System.Net.HttpStatusCode.OK && resp.Data.verify_code != null)
+            if (resp.StatusCode == System.Net.HttpStatusCode.OK)
             {
                 verify_code = resp.Data.verify_code;
                 CommonControl.ShowBtnStatus(btnReGetVerifyCode);
@@ -104,7 +104,7 @@ namespace ALVOVIA
                 "请输入验证码。".ToToast(ToastPosition.Bottom);
                 return;
             }
-            if (verify_code != code)
+            if (verify_code != null && verify_code != code)
             {
                 "验证码不正确。".ToToast(ToastPosition.Bottom);
                 return;

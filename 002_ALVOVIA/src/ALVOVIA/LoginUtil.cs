@@ -250,6 +250,7 @@ namespace ALVOVIA
                 else
                 {
                     btn.Selected = false;
+                    tfd.SecureTextEntry = false;
                 }
             }
             

@@ -106,6 +106,7 @@ namespace ALVOVIA
 				#endregion
 
 				if (retRead.Status == 0 || retRead.Result == null) {
+					_hud.Hide (animated: true);
 					return;
 				} else {
 					App.Instance.game_account = retRead.Result as account_strStruct;

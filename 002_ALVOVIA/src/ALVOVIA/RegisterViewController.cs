@@ -127,10 +127,10 @@ namespace ALVOVIA
 				var resp = await TNetWork.UserSendVerifyCodeMobile (this.msend_verify_code_req);
 				if (resp.StatusCode == (int)System.Net.HttpStatusCode.OK)
 				{
-					Tost.MakeText("发送成功",Tost.LENGTH_LONG).Show();
 					var result = resp.Result.result;
 
 					if (result == (int)ResultType.OK) {
+						Tost.MakeText("发送成功",Tost.LENGTH_LONG).Show();
 						this.verify_code = resp.Result.verify_code;
 						this.tfdVerifyCode.Hidden = false;
 						this.btnGetVerifyCode.Hidden = true;
@@ -298,7 +298,7 @@ namespace ALVOVIA
 				this.mregister_account_req.password = tfdPasswordTxt;
 				this.mregister_account_req.account_name = tfdGuidTxt;
 				this.mregister_account_req.account_portrait = "";
-				this.mregister_account_req.verify_code = "";
+				this.mregister_account_req.verify_code = this.tfdVerifyCode.Text.Trim ();
 				this.mregister_account_req.time_stamp = TypeHepler.getTime ();
 
 				this.mregister_account_req.gain_source = gain_source;
@@ -336,6 +336,9 @@ namespace ALVOVIA
 								return;
 							} else {
 								App.Instance.game_account = retRead.Result;
+								if (retScore.Status == 1) {
+									App.Instance.game_account.account_score = (string) retScore.Result;
+								}
 							}
 							
 							this.InvokeOnMainThread(delegate {
