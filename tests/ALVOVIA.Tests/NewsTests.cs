@@ -133,12 +133,15 @@ namespace ALVOVIA.Tests
 			var saved = NSUserDefaults.StandardUserDefaults;
 			saved.SetString("-", "YPRefreshTableView_LastRefresh");
 			var first = NewsMap.Instance["1"].LastReloadTime;
+			var t = Outlet<YPPullTableView>("tvNews");
+			t.BackgroundView = null;
+			t.PullBackgroundColor = UIColor.Red;
 			Do("scroll tvNews 0 -100");
+			t.LayoutSubviews();
 			Until(() => NewsMap.Instance["1"].LastReloadTime > first);
 			var date = saved.StringForKey("YPRefreshTableView_LastRefresh");
-			var t = Outlet<YPPullTableView>("tvNews");
 			Assert.StartsWith("最后更新: " + DateTime.Now.ToString("yyyy-MM-dd"), date);
-			Assert.Equal(date + ",下拉刷新|上拉加载更多...", J(Texts(t.refreshView), Texts(t.loadMoreView)));
+			Assert.Equal(date + ",下拉刷新|上拉加载更多...|0|#FF0000", J(Texts(t.refreshView), Texts(t.loadMoreView), t.ContentInset.Top, t.refreshView.BackgroundColor));
 		}
 
 		[Fact]

@@ -68,7 +68,7 @@ namespace ALVOVIA
             unselCatList = catList.Where(p => p.is_select == 0).ToList();
             MaxSelectedCatCount = selCatList.Count;
             // 
-            for (int i = MaxSelectedCatCount + 1; i < catList.Count; i++)
+            for (int i = MaxSelectedCatCount + 1; i <= MaxSelectedCatCount + unselCatList.Count; i++)
                 ZenbeTec.Base.DbManager.Instance.Update(new article_cat { column_id = ((all_article_cat_resp)unselCatList[i - MaxSelectedCatCount - 1]).column_id, sort_id = i, is_select = 0 });
 
             selLabels = new List<DraggableLabel>();
@@ -278,7 +278,7 @@ namespace ALVOVIA
                 theSelectedLabel.Center = destLabel.Center;
 
                 // 确保中心点在父视图的坐标系中不变
-                destLabel.Center = this.View.ConvertRectFromView(destLabel.Frame, destLabel.Superview).Location;
+                destLabel.Center = this.View.ConvertPointFromView(destLabel.Center, destLabel.Superview);
                 this.View.BringSubviewToFront(theSelectedLabel);
                 theSelectedLabel.Center = orginCenter;
 
@@ -342,9 +342,8 @@ namespace ALVOVIA
             // If selLabels is empty, selvWlastItem is null and the frame math below throws.
             var selvWlastItem = selLabels.LastOrDefault();
 
-            // Shrinks the unselected content height by 40 points on every call, whatever actually
-            // moved.
-            svwUnSelected.ContentSize = new CGSize(contentSize.Width, contentSize.Height - 40);
+            // The unselected content runs to the row after the last unselected label.
+            svwUnSelected.ContentSize = new CGSize(contentSize.Width, layouter.GetOrigin(unselLabels.Count).Y + 3 * layouter.margin_v);
             vwSelected.Frame = new CGRect(selContentSize.X, selContentSize.Y,
                 selContentSize.Width, selvWlastItem.Frame.Location.Y + 3 * layouter.margin_v);
         }
@@ -445,6 +444,7 @@ namespace ALVOVIA
         private class CatEditDraggableLabelDelegate : DraggableLabelDelegate
         {
             bool _currentDragLabelActive;
+            int _armedTaps;
 
             public CatEditDraggableLabelDelegate(CatSortingViewController owner)
             {
@@ -500,12 +500,12 @@ namespace ALVOVIA
                 if (!_currentDragLabelActive)
                 {
                     _currentDragLabelActive = true;
-                    // The reset runs on a thread-pool thread; the flag is a plain bool with no
-                    // lock or memory barrier.
-                    Task.Delay(300).ContinueWith(t =>
+                    // The reset runs on the main thread and only for the tap that armed the flag.
+                    var armed = ++_armedTaps;
+                    Task.Delay(300).ContinueWith(t => owner.BeginInvokeOnMainThread(() =>
                     {
-                        _currentDragLabelActive = false;
-                    });
+                        if (armed == _armedTaps) _currentDragLabelActive = false;
+                    }));
 
                 }
                 else
@@ -545,12 +545,14 @@ namespace ALVOVIA
                                     if (c is ArticleCatViewController)
                                         articleCatControl = (ArticleCatViewController)c;
 
-                                // articleCatControl stays null if no child is an
-                                // ArticleCatViewController.
-                                articleCatControl.Idx = classindex;
-                                articleCatControl.CurriDraggableLabel = (DraggableLabel)owner.selLabels[classindex];
-                                if (AppCM.PCurrentArticleCat != null)
-                                    AppCM.PCurrentArticleCat.ShowSwitchItemID = ((DraggableLabel)owner.selLabels[classindex]).ID;
+                                // Only a category screen among the children, and a label still selected, is switched.
+                                if (articleCatControl != null && classindex >= 0)
+                                {
+                                    articleCatControl.Idx = classindex;
+                                    articleCatControl.CurriDraggableLabel = (DraggableLabel)owner.selLabels[classindex];
+                                    if (AppCM.PCurrentArticleCat != null)
+                                        AppCM.PCurrentArticleCat.ShowSwitchItemID = ((DraggableLabel)owner.selLabels[classindex]).ID;
+                                }
                             }
 
                             // The animation block is empty and the dismiss below has animation

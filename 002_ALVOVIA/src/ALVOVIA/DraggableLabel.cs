@@ -26,10 +26,10 @@ namespace ALVOVIA
         UITapGestureRecognizer tapGesture;
 
         /// <summary>
-        /// The frame argument is not passed to the base constructor, so the label starts with an
-        /// empty frame until a caller sets Frame.
+        /// The label starts with the given frame.
         /// </summary>
         public DraggableLabel(CGRect cGRect)
+            : base(cGRect)
         {
 
         }

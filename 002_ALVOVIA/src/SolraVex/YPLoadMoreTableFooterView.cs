@@ -77,9 +77,8 @@ namespace SolraVex
 
                         CATransaction.Begin();
                         CATransaction.AnimationDuration = (YPPullValue.FLIP_ANIMATION_DURATION);
-                        // An axis of (0,0,0) gives no valid rotation axis, so this rotation has no
-                        // defined visual effect.
-                        _arrowImage.Transform = CATransform3D.MakeRotation((float)(Math.PI / 2), 0, 0, 0);//反转
+                        // Turned about the z axis, so the arrow flips round.
+                        _arrowImage.Transform = CATransform3D.MakeRotation((float)Math.PI, 0, 0, 1);//反转
                         CATransaction.Commit();
                     }
                     break;
@@ -90,7 +89,7 @@ namespace SolraVex
                         {
                             CATransaction.Begin();
                             CATransaction.AnimationDuration = (YPPullValue.FLIP_ANIMATION_DURATION);
-                            _arrowImage.Transform = CATransform3D.MakeRotation((float)Math.PI * 2, 0, 0, 0);//反转
+                            _arrowImage.Transform = CATransform3D.MakeRotation((float)Math.PI * 2, 0, 0, 1);//反转
                             CATransaction.Commit();
                         }
 

@@ -97,8 +97,8 @@ namespace SolraVex
         }
 
         /// <summary>
-        /// Both views are rebuilt on every layout pass, which also resets their loading state and
-        /// any custom colours or arrow image.
+        /// Both views are only moved on a layout pass (the header above y = 0, the footer below the
+        /// content), so they keep their loading state and any custom colours or arrow image.
         /// </summary>
         public override void LayoutSubviews()
         {
@@ -106,21 +106,12 @@ namespace SolraVex
 
             if (refreshView != null)
             {
-                RemoveRefreshView();
-
-
-                refreshView = new YPRefreshTableHeaderView(new CGRect(0.0f, 0.0f - Bounds.Size.Height, Bounds.Size.Width, Bounds.Size.Height));
-                refreshView._delegate = pullHeaderDelegate;
-                AddSubview(refreshView);
+                refreshView.Frame = new CGRect(0.0f, 0.0f - refreshView.Frame.Height, Bounds.Size.Width, refreshView.Frame.Height);
             }
 
             if (loadMoreView != null)
             {
-                RemoveLoadMoreView();
-
-                loadMoreView = new YPLoadMoreTableFooterView(new CGRect(0.0f, ContentSize.Height, Bounds.Size.Width, Bounds.Size.Height));
-                loadMoreView._delegate = pullFooterDelegate;
-                AddSubview(loadMoreView);
+                loadMoreView.Frame = new CGRect(0.0f, ContentSize.Height, Bounds.Size.Width, loadMoreView.Frame.Height);
             }
         }
 
@@ -189,8 +180,8 @@ namespace SolraVex
             {
                 refreshView.SetBackgroundColor(aColor, pullTextColor, pullArrowImage);
                 loadMoreView.SetBackgroundColor(aColor, pullTextColor, pullArrowImage);
-                // BackgroundView can be null on a table and is not checked.
-                BackgroundView.BackgroundColor = aColor;
+                // A table may have no BackgroundView.
+                if (BackgroundView != null) BackgroundView.BackgroundColor = aColor;
 
                 pullBackgroundColor = aColor;
             }

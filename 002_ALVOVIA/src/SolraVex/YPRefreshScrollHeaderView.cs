@@ -25,6 +25,7 @@ namespace SolraVex
         public YPRefreshScrollHeaderView(CGRect rect)
             : base(rect)
         {
+            CreateViews(rect);
         }
 
 
@@ -162,7 +163,7 @@ namespace SolraVex
                         {
                             CATransaction.Begin();
                             CATransaction.AnimationDuration = 0.2;
-                            _arrowImage.Transform = CATransform3D.MakeRotation(2 * (float)Math.PI, 0.0f, 0.0f, 0.0f);
+                            _arrowImage.Transform = CATransform3D.MakeRotation(2 * (float)Math.PI, 0.0f, 0.0f, 1.0f);
                             _arrowImage.Hidden = false;
                             CATransaction.Commit();
                         }
@@ -211,8 +212,6 @@ namespace SolraVex
                 var insets = scrollView.ContentInset;
                 insets.Top = 65.0f;
                 scrollView.ContentInset = insets;
-                // 貌似不加此处主线程会卡住
-                DispatchQueue.MainQueue.DispatchAsync(() => _delegate.YPRefreshScrollHeaderDidTriggerRefresh(this));
             };
             UIView.Animate(0.25, animationsBlock, () => { });
             
@@ -252,6 +251,8 @@ namespace SolraVex
         {
 
             UpdateState(YPPullState.Loading);
+            isLoading = true;
+            _activityView.StartAnimating();
 
             {
                 UIEdgeInsets insets = scrollView.ContentInset;

@@ -24,6 +24,7 @@ namespace SolraVex
         bool isLoading;
 
         public YPRefreshTableHeaderView(CGRect rect)
+            : base(rect)
         {
             CreateViews(rect);
             State = YPPullState.PullNormal;
@@ -186,7 +187,7 @@ namespace SolraVex
             UIView.BeginAnimations("");
             UIView.SetAnimationDuration(0.2f);
             scrollView.SetContentOffset(new CGPoint(0.0f, 0.0f), false);//复位
-            
+            scrollView.ContentInset = new UIEdgeInsets(0.0f, 0.0f, 0.0f, 0.0f);
 
             //复原
             State = YPPullState.PullNormal;
