@@ -47,6 +47,15 @@ namespace ALVOVIA.Tests
 		}
 
 		[Fact]
+		public void FeedbackScreenLeftBeforeItsPop()
+		{
+			TestPhone.Start();
+			TestPhone.Do("open SysConfigFeedBackViewController", "type txtFeedBack 路灯坏了", "tap btnPost", "wait 300", "back");
+			System.Threading.Thread.Sleep(1000);
+			Assert.DoesNotContain(TestPhone.Do("wait 300"), l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
 		public void FeedbackRejectsBlankTextAndKeepsTextWhenTheRequestFails()
 		{
 			TestPhone.Start();
@@ -72,9 +81,19 @@ namespace ALVOVIA.Tests
 			Assert.Contains("[chat] leave group (all) user 1001", shown);
 			Assert.Contains(shown, l => l.Contains("imvSoundSwitchStatus") && l.Contains("switch_on"));
 			Assert.True(UserSetting.GetSoundSwitch());
+			Assert.NotEqual(UIUserNotificationType.None, UIApplication.SharedApplication.CurrentUserNotificationSettings.Types);
 			Assert.Contains("[url] tel://" + AppConst.Phone, TestPhone.Do("tap vHotline"));
 			Assert.Contains("[push] AboutViewController", TestPhone.Do("tap vAbout"));
 			Assert.Contains("[push] SysConfigSetFontViewController", TestPhone.Do("back", "tap vSetFont"));
+		}
+
+		[Fact]
+		public void SoundSwitchWorksWithNoOneLoggedIn()
+		{
+			TestPhone.Start();
+			var shown = TestPhone.Do("open SysConfigViewController", "tap vSoundSwitch");
+			Assert.DoesNotContain(shown, l => l.StartsWith("[exception]"));
+			Assert.True(UserSetting.GetSoundSwitch());
 		}
 
 		[Fact]
@@ -164,9 +183,12 @@ namespace ALVOVIA.Tests
 				Assert.Contains(shown, l => l.StartsWith("[web] " + dead) && l.Contains("-> error"));
 				Assert.True(ErrorShown());
 			}
+			var wifi = Show(new WiFiWebViewController { webUrl = dead + "wifi.htm" });
+			TestPhone.Do("wait 600");
+			Assert.Empty(wifi.View.Subviews.OfType<UIProgressView>());
 
 			var port = FreePort();
-			Show(new AccountWebViewController { webUrl = "http://127.0.0.1:" + port + "/pages/account.htm" });
+			var account = Show(new AccountWebViewController { webUrl = "http://127.0.0.1:" + port + "/pages/account.htm" });
 			Assert.True(ErrorShown());
 			var server = Server.ServerApp.Start(port);
 			try
@@ -174,6 +196,8 @@ namespace ALVOVIA.Tests
 				var shown = TestPhone.Do("wait 500");
 				Assert.Contains("[web] http://127.0.0.1:" + port + "/pages/account.htm -> 200", shown);
 				Assert.DoesNotContain(shown, l => l.StartsWith("[exception]"));
+				TestPhone.Do("wait 1000");
+				Assert.Empty(account.View.Subviews.OfType<UIProgressView>());
 			}
 			finally { Task.Run(() => server.StopAsync()).Wait(); }
 		}
@@ -221,6 +245,21 @@ namespace ALVOVIA.Tests
 			Assert.True(UIApplication.SharedApplication.NetworkActivityIndicatorVisible);
 			hang.Stop();
 			TestPhone.Do("wait 500");
+			Assert.False(UIApplication.SharedApplication.NetworkActivityIndicatorVisible);
+		}
+
+		[Fact]
+		public void NetworkIndicatorChangesOnTheMainThread()
+		{
+			TestPhone.Start();
+			var done = new TaskCompletionSource<bool>();
+			NetworkIndicator.AttachToTask(done.Task);
+			TestPhone.Do("wait 50");
+			Assert.True(UIApplication.SharedApplication.NetworkActivityIndicatorVisible);
+			done.SetResult(true);
+			System.Threading.Thread.Sleep(200);
+			Assert.True(UIApplication.SharedApplication.NetworkActivityIndicatorVisible);
+			TestPhone.Do("wait 50");
 			Assert.False(UIApplication.SharedApplication.NetworkActivityIndicatorVisible);
 		}
 	}

@@ -47,7 +47,7 @@ namespace ALVOVIA
         {
             webView.AutoresizingMask = UIViewAutoresizing.FlexibleTopMargin | UIViewAutoresizing.FlexibleWidth;
 
-            this.urlRequest = webUrl.StartsWith("http://") ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest(new NSUrl(NSBundle.MainBundle.BundlePath)));
+            this.urlRequest = (webUrl.StartsWith("http://") || webUrl.StartsWith("https://")) ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest(new NSUrl(NSBundle.MainBundle.BundlePath)));
 
             // Handlers are attached before LoadRequest so the first start and error events reach
             // them.
@@ -73,6 +73,7 @@ namespace ALVOVIA
         private void webViewLoadStarted(object sender, EventArgs args)
         {
             progressValue = 0.0f;
+            if (progressView != null) return;
             progressView = new UIProgressView(
                 new CGRect(0.0f, 43.0f, this.View.Frame.Width, 20.0f));
             View.AddSubview(progressView);
@@ -91,13 +92,12 @@ namespace ALVOVIA
         }
 
         /// <summary>
-        /// Shows the error view and retries through the web view's delegate. The cast requires that
-        /// delegate to be a JSBridgeWebViewDelegate; any other type throws InvalidCastException.
+        /// Shows the error view and retries the request on the web view.
         /// </summary>
         private void webViewLoadError(object sender, EventArgs args)
         {
             this.vWebError.Hidden = false;
-            ((JsBridge.iOS.Unified.JSBridgeWebViewDelegate)this.webView.Delegate).LoadRequest(this.urlRequest);
+            this.webView.LoadRequest(this.urlRequest);
         }
 
         /// <summary>

@@ -36,7 +36,9 @@ namespace ALVOVIA
         {
             if (UIApplication.SharedApplication != null)
             {
-                UIApplication.SharedApplication.NetworkActivityIndicatorVisible = _counter > 0;
+                // The status bar is UIKit's: it is set on the main thread, from the count at that time.
+                UIApplication.SharedApplication.BeginInvokeOnMainThread(() =>
+                    UIApplication.SharedApplication.NetworkActivityIndicatorVisible = _counter > 0);
             }
         }
     }

@@ -109,7 +109,7 @@ namespace ALVOVIA
                 var req = new feedback_req(){desc=txtFeedBack.Text.Trim(),contact=tfdContact.Text.Trim(),os ="ios"};
                 var resp = await req.Request<feedback_resp>();
                 // On success the form is cleared and the toast is shown, and the page pops one
-                // second later.
+                // second later unless it was left already.
                 if (resp.result == 1)
                 {
                     txtFeedBack.Text = string.Empty;
@@ -117,7 +117,7 @@ namespace ALVOVIA
                     hud.Hidden=true;
                     Toast.MakeText("您的意见已成功发送.", Toast.Short).Show();
                     await Task.Delay(1000);
-                    this.NavigationController.PopViewController(true);
+                    this.NavigationController?.PopViewController(true);
                 }
                 else
                 {

@@ -42,6 +42,7 @@ namespace ALVOVIA
 
             vCache.AddGestureRecognizer(new UITapGestureRecognizer(vCacheTouch));
             vHotline.AddGestureRecognizer(new UITapGestureRecognizer(vHotlineTouch));
+            vFAQ.AddGestureRecognizer(new UITapGestureRecognizer(vFAQTouch));
             vAbout.AddGestureRecognizer(new UITapGestureRecognizer(vAboutTouch));
             vSetFont.AddGestureRecognizer(new UITapGestureRecognizer(vSetFontTouch));
 
@@ -157,13 +158,16 @@ namespace ALVOVIA
             if (vSoundSwitch.Tag == 1)
             {
                 var setting1 = UIUserNotificationSettings.GetSettingsForTypes(
-                    UIUserNotificationType.None, null);
+                    UIUserNotificationType.Alert | UIUserNotificationType.Badge | UIUserNotificationType.Sound, null);
                 UIApplication.SharedApplication.RegisterUserNotificationSettings(setting1);
                 UIApplication.SharedApplication.RegisterForRemoteNotifications();
                 //当前用户退聊天群
-                int userid = UserCenter.UserInfo.Id;
-                string userGuid = UserCenter.UserInfo.Guid;
-                YunPingUMessageSdk.EMClient.EMClient.Instance.GroupManager.RemoveImGroupUser("" + userid, userGuid, null, null, null);
+                if (UserCenter.UserInfo != null)
+                {
+                    int userid = UserCenter.UserInfo.Id;
+                    string userGuid = UserCenter.UserInfo.Guid;
+                    YunPingUMessageSdk.EMClient.EMClient.Instance.GroupManager.RemoveImGroupUser("" + userid, userGuid, null, null, null);
+                }
                 UserSetting.SetSoundSwitch(true);
             }
             else
@@ -174,9 +178,12 @@ namespace ALVOVIA
                 UIApplication.SharedApplication.RegisterUserNotificationSettings(setting1);
                 UIApplication.SharedApplication.RegisterForRemoteNotifications();
                 //当前用户退聊天群
-                int userid = UserCenter.UserInfo.Id;
-                string userGuid = UserCenter.UserInfo.Guid;
-                YunPingUMessageSdk.EMClient.EMClient.Instance.GroupManager.RemoveImGroupUser("" + userid, userGuid, null, null, null);
+                if (UserCenter.UserInfo != null)
+                {
+                    int userid = UserCenter.UserInfo.Id;
+                    string userGuid = UserCenter.UserInfo.Guid;
+                    YunPingUMessageSdk.EMClient.EMClient.Instance.GroupManager.RemoveImGroupUser("" + userid, userGuid, null, null, null);
+                }
                 UserSetting.SetSoundSwitch(false);
             }
         }

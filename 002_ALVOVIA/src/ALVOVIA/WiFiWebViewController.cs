@@ -55,20 +55,20 @@ namespace ALVOVIA {
             NSString appbk = NSString.FromData(NSData.FromFile("content_res.htm"), NSStringEncoding.UTF8);
 			appbk = appbk.Replace(new NSString("#appbk#"),new NSString( CommonHelper.GetDataFromHttpResponse("/sys/img_path.htm")));
 			appbk = appbk.Replace(new NSString("#appbk_path#"), new NSString( CommonHelper.GetDataFromHttpResponse("/sys/img_path_content.htm")));
-			if (!(webUrl.StartsWith ("http://"))) {
+			if (!(webUrl.StartsWith ("http://") || webUrl.StartsWith ("https://"))) {
 				appbk=appbk.Replace(new NSString("#content#"),(NSString)webUrl);
 			}
 
             // For local content the request points at the bundle path, the same base URL that
             // LoadHtmlString gets, so relative resources resolve from the bundle.
-            this.urlRequest = webUrl.StartsWith ("http://") ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest (new NSUrl (NSBundle.MainBundle.BundlePath, true)));
+            this.urlRequest = (webUrl.StartsWith ("http://") || webUrl.StartsWith ("https://")) ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest (new NSUrl (NSBundle.MainBundle.BundlePath, true)));
 
 			// Handlers are attached before loading so the first LoadStarted reaches them.
 			webView.LoadStarted += new EventHandler (webViewLoadStarted);
 			webView.LoadFinished += new EventHandler (webViewLoadFinished);
 			webView.LoadError += new EventHandler (webViewLoadError);
 
-			if (webUrl.StartsWith ("http://"))
+			if (webUrl.StartsWith ("http://") || webUrl.StartsWith ("https://"))
 				webView.LoadRequest (this.urlRequest);
 			else
 				webView.LoadHtmlString (appbk, new NSUrl (NSBundle.MainBundle.BundlePath, true));
@@ -82,8 +82,9 @@ namespace ALVOVIA {
 		}
 		private void webViewLoadStarted (object sender, EventArgs args)
 		{
-			// Each load start creates a new progress bar and timer.
+			// A load start creates the progress bar and timer unless a bar is already shown; then it restarts its progress.
 			progressValue = 0.0f;
+			if (progressView != null) return;
 			progressView = new UIProgressView (
 				new CGRect (0.0f, 43.0f, this.View.Frame.Width, 20.0f));
 			View.AddSubview (progressView);
@@ -103,6 +104,10 @@ namespace ALVOVIA {
 		}
 		private void webViewLoadError (object sender, EventArgs args)
 		{
+			NSTimer progService = NSTimer.CreateRepeatingScheduledTimer (
+				TimeSpan.FromSeconds (0.5),
+				this.closeProgress);
+			NSRunLoop.Main.AddTimer (progService, NSRunLoopMode.Default);
 		}
 
 		private void vWebErrorTouch (UITapGestureRecognizer tgr)

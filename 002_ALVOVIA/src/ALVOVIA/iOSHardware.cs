@@ -32,7 +32,7 @@ namespace ALVOVIA
         {
             get
             {
-                var pLen = Marshal.AllocHGlobal(sizeof(int));
+                var pLen = Marshal.AllocHGlobal(IntPtr.Size);
                 // This call passes a null output buffer, so it only writes the needed length into
                 // pLen.
                 sysctlbyname(HardwareProperty, IntPtr.Zero, pLen, IntPtr.Zero, 0);

@@ -130,6 +130,7 @@ namespace ALVOVIA.BLL.WiFi
 
                                 //Retrieve the result of this request
                                 reachable = e.SocketError == SocketError.Success;
+                                e.ConnectSocket?.Close();
 
                                 //signal event
                                 clientDone.Set();
