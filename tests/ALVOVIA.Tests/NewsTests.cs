@@ -91,6 +91,22 @@ namespace ALVOVIA.Tests
 		}
 
 		[Fact]
+		public void NewsMapLoadsAfterAFailedStart()
+		{
+			Start();
+			TestPhone.StopServer();
+			TestPhone.Start(clearSaved: false, freshServer: false);
+			var up = Server.ServerApp.Start(TestPhone.Port);
+			try
+			{
+				NewsMap.CreateInstance();
+				Until(() => Labels(v => true) != "");
+				Assert.Equal("栏目管理,头条,科技,体育,娱乐,图片", Labels(v => true));
+			}
+			finally { Stop(up); }
+		}
+
+		[Fact]
 		public void HomeListsPagesAndOpensArticles()
 		{
 			Start();
@@ -221,6 +237,10 @@ namespace ALVOVIA.Tests
 			Assert.Contains(shown, l => l.StartsWith("[share] 夜市经济带动消费增长") && l.Contains(Base + "/article/11.htm"));
 			Assert.Equal("[push] NewsWebViewController|[push] ReplyCommentController|[push] CommunicateMessageController", Pushed(shown));
 			Assert.Equal(score + 15, Score());
+			var page = new NewsWebViewController();
+			Push(page);
+			page.strArticle = "{\"title\":\"夜市\",\"url\":\"" + Base + "/article/11.htm\"}";
+			Assert.Contains(Do("tap vShare", "wait 500"), l => l.StartsWith("[share] 夜市"));
 		}
 
 		[Fact]
@@ -267,9 +287,19 @@ namespace ALVOVIA.Tests
 			Assert.Equal("2/3|", pic());
 			Do("scroll scrollView 640 0");
 			Assert.Equal("3/3|屋檐冰挂", pic());
-			var shown = Do("back", "tap vShare", "wait 1000", "tap vComment", "back", "tap vLeaveMessage", "back", "tap vBack");
+			Assert.Equal("[push] NewsPhotoNewsDetailsController", Pushed(Do("scroll scrollView 0 0", "tap txtPicAlt", "back")));
+			var shown = Do("back", "tap vShare", "wait 1000");
+			Assert.Equal("0|1", J(Phone.Top.View.GestureRecognizers.Length, Outlet<UIView>("vShare").GestureRecognizers.Length));
+			shown.AddRange(Do("tap vComment", "back", "tap vLeaveMessage", "back", "tap vBack"));
 			Assert.Contains(shown, l => l.StartsWith("[share] 雪后古镇") && l.Contains(Base + "/article/24.htm"));
 			Assert.Equal("[push] News_Comments|[push] NewsLeaveMessageController", Pushed(shown));
+			Push(new NewsCustomWebViewController { article_id = "24", type = "1" });
+			Do("wait 500");
+			Fire("axon.active.setfontsize", "StandardStyle =0");
+			Fire("axon.active.addGold", "0");
+			Assert.Equal(J("vA2", score + 19), J(level(), Score()));
+			Phone.Top.DidReceiveMemoryWarning();
+			Assert.DoesNotContain(Do("tap vBack"), l => l.StartsWith("[exception]"));
 			Push(new NewsCustomWebViewController { article_id = "99", type = "1" });
 			Assert.Contains("[hud] 文章不存在", Do("wait 300"));
 		}
@@ -283,6 +313,8 @@ namespace ALVOVIA.Tests
 			var pics = Tree(Phone.Top.View).OfType<UIImageView>().Where(v => v.Superview is UIScrollView).ToList();
 			Assert.Equal(new[] { 1, 2, 3 }.Select(i => Base + "/images/album" + i + ".png"), pics.Select(v => v.GetImageUrl().AbsoluteString));
 			Assert.All(pics, v => Assert.NotNull(v.Image));
+			Assert.All(((NewsPicsDetailViewController)Phone.Top).imvGolds, v => Assert.True(v.Hidden));
+			Assert.False(NewsPicsDetailViewController.myTimerStatus);
 			Do("back", "tap 雪后古镇", "wait 500", "back");
 			Assert.Equal(score + 2, Score());
 			NewsPicsDetailViewController.ViewHistory = Enumerable.Range(30, 8).Select(i => "" + i).ToList();

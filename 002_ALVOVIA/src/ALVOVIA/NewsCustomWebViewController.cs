@@ -67,7 +67,9 @@ using MBProgressHUD;
 		/// </summary>
 		UILabel lblAddGold;
 
-		static bool JsBridgeEventRegisterFlag = false;
+		// Each page binds its own handlers once. A bound handler hears the events of every page, so it acts
+		// only while its own page is on screen.
+		bool JsBridgeEventRegisterFlag = false;
 
 		UIView viewFontMenu;
 		#endregion
@@ -253,10 +255,14 @@ using MBProgressHUD;
         /// </summary>
         public override void DidReceiveMemoryWarning()
         {
-            this.webView.ScrollView.Delegate = null;
-            this.webView.Delegate = null;
-            this.webView.Dispose();
-            this.webView = null;
+            // The page's handlers use the web view until the page has left the navigation stack.
+            if (this.ParentViewController == null && this.webView != null)
+            {
+                this.webView.ScrollView.Delegate = null;
+                this.webView.Delegate = null;
+                this.webView.Dispose();
+                this.webView = null;
+            }
             base.DidReceiveMemoryWarning();
         }
 
@@ -328,7 +334,7 @@ using MBProgressHUD;
 			{
 				int fixFontSize;
 
-				switch (fontSizeIndex) {
+				switch ((fontSizeIndex + 25) / 25) {
 				case 0:
 					fixFontSize = -1;
 					break;
@@ -361,7 +367,7 @@ using MBProgressHUD;
 			{
 				int fixFontSize;
 
-				switch (fontSizeIndex) {
+				switch ((fontSizeIndex + 25) / 25) {
 				case 0:
 					fixFontSize = -2;
 					break;
@@ -434,6 +440,7 @@ using MBProgressHUD;
 
 				handler.OnFireEventCustomCallback += (FireEventData arg) => 
 				{
+					if (this.View.Window == null) return;
 					InvokeOnMainThread (() => {
 						//download pic
 						this.PicDownloadEvent(arg);
@@ -450,6 +457,7 @@ using MBProgressHUD;
 
 				handler.OnFireEventCustomCallback += (FireEventData arg) => 
 				{
+					if (this.View.Window == null) return;
 					// 保存字体大小选择
 					{
 						List<string> fontSizeArray = new List<string>{ "StandardStyle =-25","StandardStyle =0","StandardStyle =25","StandardStyle =50","StandardStyle =75","StandardStyle =100" };
@@ -499,6 +507,7 @@ using MBProgressHUD;
 				
 				handler.OnFireEventCustomCallback += (FireEventData arg) => 
 				{
+					if (this.View.Window == null) return;
 					{
 						int shareScore = 0;
 						ScoreEventType scoreType;
@@ -705,6 +714,11 @@ using MBProgressHUD;
 				items.Each (a => {
 					a.UserInteractionEnabled = true;
 				});
+				this.vComment.RemoveGestureRecognizer(tgr1);
+				this.vLeaveMessage.RemoveGestureRecognizer(tgr2);
+				this.vShare.RemoveGestureRecognizer(tgr3);
+				this.vFont.RemoveGestureRecognizer(tgr4);
+				this.View.RemoveGestureRecognizer(tgr5);
 
 
 			});
@@ -824,6 +838,10 @@ using MBProgressHUD;
 			SDWebImageManager.SharedManager.Download (NSUrl.FromString (imgPath),SDWebImageOptions.LowPriority, (receivedSize, expectedSize) => {
 				Toast.MakeText("正在读取图片。。。").SetDuration(30000).SetGravity(ToastGravity.BOTTOM).Show();
 			}, (image, error, cacheType, finished, imageUrl) => {
+				if (image == null) {
+					Toast.MakeText("保存到相册失败").SetDuration(1000).SetGravity(ToastGravity.BOTTOM).Show();
+					return;
+				}
 				using (var data = image.AsPNG()) 
 				{
 					using (var img = UIImage.LoadFromData(data)) 

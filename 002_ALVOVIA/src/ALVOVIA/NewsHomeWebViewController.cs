@@ -24,6 +24,7 @@ namespace ALVOVIA
 
         nfloat progressValue;
         UIProgressView progressView;
+        NSTimer progressTimer;
 
         // 要访问的URL
         public string webUrl;
@@ -74,7 +75,16 @@ namespace ALVOVIA
         public override void DidMoveToParentViewController(UIKit.UIViewController parent)
         {
             base.DidMoveToParentViewController(parent);
-
+            if (parent == null)
+            {
+                webView.LoadStarted -= webViewLoadStarted;
+                webView.LoadFinished -= webViewLoadFinished;
+                webView.LoadError -= webViewLoadError;
+                progressTimer?.Invalidate();
+                if (webView.IsLoading)
+                    NetworkIndicator.LeaveActivity();
+                webView.StopLoading();
+            }
         }
 
 
@@ -85,6 +95,8 @@ namespace ALVOVIA
         {
             vWebError.Hidden = true;
             NetworkIndicator.EnterActivity();
+            progressTimer?.Invalidate();
+            progressTimer = NSTimer.CreateRepeatingScheduledTimer(0.1, progressMethod);
         }
 
         /// <summary>
@@ -94,6 +106,8 @@ namespace ALVOVIA
         {
             vWebError.Hidden = true;
             NetworkIndicator.LeaveActivity();
+            progressTimer?.Invalidate();
+            NSTimer.CreateScheduledTimer(0.3, closeProgress);
         }
 
         /// <summary>
@@ -103,6 +117,8 @@ namespace ALVOVIA
         {
             vWebError.Hidden = false;
             NetworkIndicator.LeaveActivity();
+            progressTimer?.Invalidate();
+            NSTimer.CreateScheduledTimer(0.3, closeProgress);
         }
 
         /// <summary>

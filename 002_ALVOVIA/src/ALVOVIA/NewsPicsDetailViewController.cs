@@ -264,7 +264,20 @@ namespace ALVOVIA
                          throw new Exception("");
                      }
                      NSTimerStatusChanged(true);
-                     myTimer[index] = NSTimer.CreateRepeatingScheduledTimer(TimeSpan.FromSeconds(0.02), null);
+                     // Each tick lifts the coin one point; once it has left the top of the strip the timer
+                     // stops and the coin is hidden and put back.
+                     var coin = imvGolds[index];
+                     var start = coin.Frame;
+                     myTimer[index] = NSTimer.CreateRepeatingScheduledTimer(TimeSpan.FromSeconds(0.02), t =>
+                     {
+                         coin.Frame = new CGRect(coin.Frame.X, coin.Frame.Y - 1, coin.Frame.Width, coin.Frame.Height);
+                         if (coin.Frame.Bottom > 0)
+                             return;
+                         t.Invalidate();
+                         coin.Hidden = true;
+                         coin.Frame = start;
+                         NSTimerStatusChanged(false);
+                     });
                      imvGolds[index].Hidden = false;
 
                      myTimer[index].Fire();

@@ -22,6 +22,8 @@ namespace ALVOVIA
 		public List<NSTimer> myTimer;
 		public format_article_info_resp data;
 		public int CurrentItem;
+		// The text's one tap recognizer to the detail page, put on at the first scroll.
+		UITapGestureRecognizer tgrDetail;
 
 		/// <summary>
 		/// 判断网络连接
@@ -31,7 +33,6 @@ namespace ALVOVIA
 		public override void ViewWillAppear(bool animated)
 		{
 			base.ViewWillAppear(animated);
-			this.Bind();
 
 			this.scrollView.ContentSize = new CGSize (data.focus_pics.Count * this.View.Frame.Size.Width, this.scrollView.Frame.Size.Height);
 		}
@@ -68,7 +69,7 @@ namespace ALVOVIA
 			// show first pic
 	        
 			lblPicIndex.Text = (CurrentItem+1) + "/" + data.focus_pics.Count;
-
+			this.Bind();
 		}
 
 		void Bind()
@@ -98,7 +99,8 @@ namespace ALVOVIA
 								this.NavigationController.PushViewController (ctl, true);
 							});
 				        
-						this.txtPicAlt.AddGestureRecognizer (tgr1);
+						if (tgrDetail == null)
+							this.txtPicAlt.AddGestureRecognizer (tgrDetail = tgr1);
 				} catch(Exception ex)
 				{
 					Console.Write(ex);

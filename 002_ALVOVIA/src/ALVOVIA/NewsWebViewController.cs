@@ -62,6 +62,7 @@ namespace ALVOVIA
             wvNews.LoadError += webViewLoadError;
 
             progressView = new UIProgressView(new CGRect(0, 0, View.Frame.Size.Width, 2));
+            View.AddSubview(progressView);
 
             progressView.Progress = 0;
 
@@ -143,7 +144,7 @@ namespace ALVOVIA
             {
                 if (strArticle != null)
                 {
-                    JavaScriptObject jsoHotspot = null;
+                    JavaScriptObject jsoHotspot = JsonUtil.JsonToObject<JavaScriptObject>(strArticle);
 
                     ShareObj.ShareToCallback callback = (string arg1, string arg2, string arg3, string arg4) => 
                     {

@@ -80,6 +80,8 @@ namespace ALVOVIA.BLL
                 //读取本地数据失败
                 if (resp.code != (int)msgLib.ResultCode.Success)
                 {
+                    // A map that never loaded is dropped, so the next call loads it again.
+                    instance = instance.isInit ? instance : null;
                     return;
                 }
                 allCats = resp.data;
@@ -95,6 +97,8 @@ namespace ALVOVIA.BLL
                 //读取本地数据失败
                 if (resp.code != (int)msgLib.ResultCode.Success)
                 {
+                    // A map that never loaded is dropped, so the next call loads it again.
+                    instance = instance.isInit ? instance : null;
                     return;
                 }
                 userCatList = resp.data == null ? new List<all_article_cat_resp>() : resp.data;
