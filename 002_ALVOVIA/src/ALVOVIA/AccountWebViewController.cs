@@ -47,7 +47,7 @@ namespace ALVOVIA
         {
             webView.AutoresizingMask = UIViewAutoresizing.FlexibleTopMargin | UIViewAutoresizing.FlexibleWidth;
 
-            this.urlRequest = (webUrl.StartsWith("http://") || webUrl.StartsWith("https://")) ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest(new NSUrl(NSBundle.MainBundle.BundlePath)));
+            this.urlRequest = Common.URLUtil.IsNetworkUrl(webUrl) ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest(new NSUrl(NSBundle.MainBundle.BundlePath)));
 
             // Handlers are attached before LoadRequest so the first start and error events reach
             // them.

@@ -55,20 +55,20 @@ namespace ALVOVIA {
             NSString appbk = NSString.FromData(NSData.FromFile("content_res.htm"), NSStringEncoding.UTF8);
 			appbk = appbk.Replace(new NSString("#appbk#"),new NSString( CommonHelper.GetDataFromHttpResponse("/sys/img_path.htm")));
 			appbk = appbk.Replace(new NSString("#appbk_path#"), new NSString( CommonHelper.GetDataFromHttpResponse("/sys/img_path_content.htm")));
-			if (!(webUrl.StartsWith ("http://") || webUrl.StartsWith ("https://"))) {
+			if (!Common.URLUtil.IsNetworkUrl(webUrl)) {
 				appbk=appbk.Replace(new NSString("#content#"),(NSString)webUrl);
 			}
 
             // For local content the request points at the bundle path, the same base URL that
             // LoadHtmlString gets, so relative resources resolve from the bundle.
-            this.urlRequest = (webUrl.StartsWith ("http://") || webUrl.StartsWith ("https://")) ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest (new NSUrl (NSBundle.MainBundle.BundlePath, true)));
+            this.urlRequest = Common.URLUtil.IsNetworkUrl(webUrl) ? (new NSUrlRequest(new NSUrl(webUrl))) : (new NSUrlRequest (new NSUrl (NSBundle.MainBundle.BundlePath, true)));
 
 			// Handlers are attached before loading so the first LoadStarted reaches them.
 			webView.LoadStarted += new EventHandler (webViewLoadStarted);
 			webView.LoadFinished += new EventHandler (webViewLoadFinished);
 			webView.LoadError += new EventHandler (webViewLoadError);
 
-			if (webUrl.StartsWith ("http://") || webUrl.StartsWith ("https://"))
+			if (Common.URLUtil.IsNetworkUrl(webUrl))
 				webView.LoadRequest (this.urlRequest);
 			else
 				webView.LoadHtmlString (appbk, new NSUrl (NSBundle.MainBundle.BundlePath, true));
